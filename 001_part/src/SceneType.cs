@@ -1,0 +1,20 @@
+public enum SceneType
+{
+    Title,
+    MainMenu,
+    GameNetWaitRoom,
+    GameNetReadyRoom,
+    Game,
+    GameNetResult,
+    Costume,
+    GameSingleWaitRoom,
+    GameSingleResult,
+    InfoMenu,
+    SingleMission,
+    FreeVersionInfo,
+    
+    /// <summary>
+    /// SceneTypeMax is 12, the count of scenes from Title at 0.
+    /// </summary>
+    SceneTypeMax,
+};
