@@ -823,9 +823,9 @@ public class Arrange3 : MonoBehaviour
 			{
 				int nBadItemID = CItemGenerator.BadItemInBoard();
 				if(bInit)
-					m_CBoard.CreateBlock(0,i, nBadItemID, false);
+					m_CBoard.CreateBlock(0,i, new CItem((ItemIndex)nBadItemID, CGame.gameType, CGame.gameMode), false);
 				else
-					m_CBoard.CreateBlock(0,i, nBadItemID, true);
+					m_CBoard.CreateBlock(0,i, new CItem((ItemIndex)nBadItemID, CGame.gameType, CGame.gameMode), true);
 				
 				if(!Document.myTutorial.Status[4] && CGame.gameMode == CGame.GameMode.Single)
 				    m_bBadItemTutorial = false;

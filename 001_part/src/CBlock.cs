@@ -9,6 +9,7 @@ public class CBlock
 	public enum BlockType
 	{
 		Noraml = 0,
+		Normal = Noraml,
 		ItemGood,
 		ItemBad,
 		X,
@@ -36,6 +37,17 @@ public class CBlock
 		/// </summary>
 		VanishMax = 5,
 	};
+
+	/// <summary>
+	/// Statuses a peer must not be shown (CNetGamePacketInfo.SetBoardInfo): an empty cell, and a
+	/// block from the start to the end of its vanishing.
+	/// </summary>
+	public static class State
+	{
+		public const BlockStatus Block = BlockStatus.Null;
+		public const BlockStatus Attack = BlockStatus.Vanish;
+		public const BlockStatus Changing = BlockStatus.VanishMax;
+	}
 	
 	private CBlock.BlockType   _type;
 	private CBlock.BlockStatus _status;

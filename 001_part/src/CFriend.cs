@@ -13,7 +13,7 @@ public class CFriend {
   public int battleWin;
   public int battleLose;
   public int battleRank;
-  public byte grade;
+  public int grade;
 
   //점프탭/점수 항목별 개인 랭킹 종합
   public int singleRank;

@@ -7,7 +7,7 @@ using System.Collections;
 /// event slots.
 /// </summary>
 public sealed class CGame : Object {
-	public enum GameMode { Single=0, Network, Tutorial, Max }
+	public enum GameMode { Single=0, Network, Tutorial, Max, GameSingle=Single }
 	public enum GameState { Init=0, ReadyGo, Play, Pause, Resume, Tutorial, GameMenu, GameOverWait, GameOverWaitNetwork, GameOverRecvNetworkResult, GameOver, TimeOutWait, Max }
 	public enum GameType  { Arrange3=0, Max }
 	public enum GameEvent { Normal=0, LevelUp, UpdateScore, Max }
@@ -1552,7 +1552,7 @@ public sealed class CGame : Object {
 	public static void PressEndSlotItem(int index) {
 		if(Document.myGameSlotItem.list[CGameSlotItemList._NetStartIndex + index]._isRandomItem) {
 			Document.myGameSlotItem.list[CGameSlotItemList._NetStartIndex + index].SetInfo(CSlotItemInfo.nNetRandomItemID);
-			_Screen.SetMySlotItem(gameMode, Document.myGameSlotItem, CGameSlotItemList._NetStartIndex + index, true);
+			_Screen.SetMySlotItem(gameMode, Document.myGameSlotItem, index, true);
 		}
 		
 		Document.myGameSlotItem.SetItemStatus(CGameSlotItemList._NetStartIndex + index, eSlotItemStatus.InitGauge);

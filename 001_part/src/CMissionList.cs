@@ -184,7 +184,7 @@ public class CMissionList
 	/// ReachScore completes when param1 reaches the target; every other type needs both params to
 	/// match exactly. Completion saves at once.
 	/// </summary>
-	public bool CheckMissionSuccess(eSingleMissionType type, int param1, int param2)
+	public bool CheckMissionSuccess(eSingleMissionType type, int param1 = 0, int param2 = 0)
 	{
 		CMission _mission = _list[_nCurrentMission] as CMission;
 		if( type.Equals( _mission.eMissionType ) && _mission.bComplete == false )

@@ -10,6 +10,16 @@ public sealed class CTitlePopupData  {
 		Max,
 	}
 	
+	/// <summary>
+	/// The account case each popup type serves: a guest gets the OK popup, no account the hub
+	/// login or guest play popup, a blocked login the try again or play offline popup.
+	/// </summary>
+	public enum eTitlePopupAccountType{
+		Guest = (int)eType.OK,
+		NoAccount = (int)eType.HubloginGuestplay,
+		NProtect = (int)eType.TryAgainPlayOffline,
+	}
+	
 	public static int maxCount;
     public static string[,] text;
 	public static int[] type;

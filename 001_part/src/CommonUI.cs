@@ -101,7 +101,7 @@ public class CommonUI : MonoBehaviour
 
 	}
 
-	public void UpdateMyMoney(int heart, bool bHide, bool bShowExchange)
+	public void UpdateMyMoney(int heart, bool bHide = false, bool bShowExchange = true)
 	{
 	}
 	

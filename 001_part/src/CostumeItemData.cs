@@ -41,6 +41,38 @@ public sealed class CostumeItemData
 	
 	public static int[,] costumeThema;
 	
+	// Columns of costumeData: the theme and the image (eCostumeDataIndex.ThemaId, ImgId).
+	public const int kind = (int)eCostumeDataIndex.ThemaId;
+	public const int spriteIndex = (int)eCostumeDataIndex.ImgId;
+	
+	/// <summary>
+	/// Theme numbers of the kind column, in the order of the costume shop's pages.
+	/// </summary>
+	public enum eKind
+	{
+		LabHat = 0,
+		BattleHat,
+		Afro,
+		Glasses,
+		Mask,
+		Tie,
+		Shoes,
+		Watch,
+		Cap,
+		Clip,
+		Haircolor,
+		HaircolorTip,
+		Bracelet,
+		Badge,
+		Wing,
+	}
+	
+	// Reward types a battle mission reward is compared with.
+	public static class eType
+	{
+		public const eRewardType coin = eRewardType.Coin;
+	}
+	
 	/***
 	 테마 토탈 개수
 	 ***/	

@@ -99,7 +99,7 @@ public class CostumeItemShop : MonoBehaviour
 		_myInfoUI.SetActive( false );
 		_loadingController.SetActive( false );
 		
-		SceneManager.script.character.SetAction(SaveData.myInfo.character, CharacterAction.Idle);
+		SceneManager.script.character.SetAction(SaveData.myInfo.character, CharacterAction.Idle, true);
 		
 		UpdateMyMoney();
 

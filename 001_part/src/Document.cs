@@ -2,6 +2,11 @@ using UnityEngine;
 
 public sealed class Document
 {
+	/// <summary>
+	/// Languages of the text tables, counted as eLanguageType.
+	/// </summary>
+	public enum Language { Max = (int)eLanguageType.Max }
+
     private static eApplicationType _appType = eApplicationType.Max;
 	private static bool _bGoogleLebi = false;
 	

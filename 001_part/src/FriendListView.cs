@@ -5,6 +5,7 @@ public class FriendListView : MonoBehaviour {
 		None = 0,
 		SendFriendInfo = 1, 
 		Max,
+		Normal = None,
 	};
 	
 	private const float		_inertiaDuration	= 0.5f; // 스크롤에 관성 주는 시간

@@ -8,7 +8,7 @@ using System.Security.Cryptography;
 
 using UnityEngine.SocialPlatforms;
 
-using C2SGCBSDK;
+using C2SHub = RenvoDex.DRATADEXHub;
 
 /// <summary>
 /// Receives every native hub callback by method name, so public method names here must match the

@@ -760,7 +760,7 @@ public class GameSingleWaitRoom : MonoBehaviour
             else
             {
                 // 정식 계정일 때, 허브 친구리스트를 갱신
-                WrpError ret = GalrarexHub.GetCreateUserList(1); //무조건 번들 1
+                int ret = GalrarexHub.GetCreateUserList(1); //무조건 번들 1
                 
                 if (ret == WrpError.M_E_SUCCESS)
                 {

@@ -9,8 +9,15 @@ using System.Xml.XPath;
 public enum eApplicationType
 {
     TestServer_iPhone_Paid,
+    /// <summary>
+    /// Other names the code gives the paid iPhone builds: the store build on the test server
+    /// (ServerRedirection), the test server build (GameCenter) and the release build (XmlBalancing).
+    /// </summary>
+    TestServer_iPhone_Stroe = TestServer_iPhone_Paid,
+    TestServer = TestServer_iPhone_Paid,
 	TestServer_iPhone_Free, 
 	RealServer_iPhone_Paid, 
+    RealServer_iPhone_GA = RealServer_iPhone_Paid,
 	RealServer_iPhone_Free, 
     
     TestServer_Android_Free_Google, 
@@ -86,6 +93,7 @@ public enum eGameItemEventType
     RemoveRow, 	
     RemoveCol, 	
     DoubleScore,
+    ScoreX2 = DoubleScore,
 	RemoveSame,	
     Bomb, 	
     Packman, 	
@@ -93,7 +101,13 @@ public enum eGameItemEventType
     RemoveCross,
     Cloud,
     AllSameBlock,
+    /// <summary>
+    /// The same events under the names CBoard and CGame read them by: the box item turns every
+    /// block into a box, and speed-up shortens the block making time.
+    /// </summary>
+    Box = AllSameBlock,
     SpeedUp,
+    DecBlockTime = SpeedUp,
     AddLine,
     ConvertXBlock,
     AddLine2,
@@ -196,7 +210,12 @@ public enum eCostumeIndex
     Hand,
     Body,
 
-    Max
+    Max,
+
+    /// <summary>
+    /// Column of charData holding the character's voice set (eCharDataIndex.Voice).
+    /// </summary>
+    White = (int)eCharDataIndex.Voice
 }
 
 public enum eCostumeItemType
@@ -363,13 +382,22 @@ public enum eTutorialProcessStatus
     Max
 }
 
+/// <summary>
+/// The input a game tutorial step waits for, as Arrange3 names them: a tap on lane 0, 1 or 2, on
+/// the cool item, or on the character. CPopupTutorialData writes them as INPUT_TYPE values.
+/// </summary>
 public enum eTutorialInput
 {
     Line1 = 0,
+    CurrentLine = Line1,
     Line2,
+    Col1 = Line2,
     Line3,
+    Col2 = Line3,
     SlotItem,
+    CoolItemSkill = SlotItem,
     AddLine,
+    Character = AddLine,
     Max
 }
 

@@ -14,6 +14,11 @@ public sealed class LoadingOtherText
 	public static string[,] strMsg;
 	public static string[,] strCoinName;
 	
+	// Rows of XML/othertext named by their users: the costume shop's hint when no item is
+	// selected (the character shop shows row 1 in the same place), and the reward ad's message.
+	public enum Index { Shop_SelectToView = 1 }
+	public enum MsgIndex { PopupRewardAd1 = 9 }
+	
 	LoadingOtherText()
 	{
 		int i, j;

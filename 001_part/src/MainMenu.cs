@@ -714,7 +714,7 @@ public class MainMenu : MonoBehaviour
 		{
 			switch( CNetwork.recvPacket.msgType )
 			{
-			case PacketMessageType.COMM_MY_INFO_INVEN_COSTUME:
+			case (byte)PacketMessageType.COMM_MY_INFO_INVEN_COSTUME:
 			{
 				_bCheckTimeout = false;
 				
@@ -723,7 +723,7 @@ public class MainMenu : MonoBehaviour
 				SceneManager.SetScene( SceneType.Costume );
 			}
 				break;
-			case PacketMessageType.COMM_REWARD:
+			case (byte)PacketMessageType.COMM_REWARD:
 			{
 				// A first byte of 0 marks success. A reward is queued only then, but ShowReward
 				// runs either way so the flow always returns to Menu.
@@ -737,7 +737,7 @@ public class MainMenu : MonoBehaviour
 				SetState( State.ShowReward );
 			}
 				break;
-			case PacketMessageType.COMM_INAPP_INFO:
+			case (byte)PacketMessageType.COMM_INAPP_INFO:
 			{
 				if( _loadingController.bAni ) 
 				{
@@ -842,12 +842,12 @@ public class MainMenu : MonoBehaviour
 				}
 			}
 				break;
-			case PacketMessageType.COMM_UPDATE_MISSION_COUNT:
+			case (byte)PacketMessageType.COMM_UPDATE_MISSION_COUNT:
 			{
 				UpdateMissionInfo();
 			}
 				break;
-			case PacketMessageType.COMM_SERVER_RESULT:
+			case (byte)PacketMessageType.COMM_SERVER_RESULT:
 				{
 					byte[] msg = CNetwork.recvPacket.msg;
 					// Status code in byte 0, then a length byte and text. The length is clamped to
@@ -860,7 +860,7 @@ public class MainMenu : MonoBehaviour
 					CPopupController.PushPopup(CPopupInfo.Index.CommErrorPacket, "Error code["+code+"]\n"+content);
 				}
 				break;
-			case PacketMessageType.COMM_LOGIN_DOUBLE_IP:	// 동일한 허브아이디로 로그인을 시도 하였습니다.
+			case (byte)PacketMessageType.COMM_LOGIN_DOUBLE_IP:	// 동일한 허브아이디로 로그인을 시도 하였습니다.
 				{
 					if( _loadingController.bAni ) 
 					{

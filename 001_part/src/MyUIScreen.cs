@@ -33,6 +33,10 @@ public sealed class MyUIScreen
 	
 	public static float	halfGap{get{ return _halfGap; }}
 	public static float	hHalfGap{get{ return _hHalfGap; }}
+
+	// Width and height columns of a UI info row.
+	public const int	WIDTH = 2;
+	public const int	HEIGHT = 3;
 	
 	
 	MyUIScreen()

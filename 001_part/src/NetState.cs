@@ -7,6 +7,7 @@ public enum NetState
     FailConnect        = 4,
     Ready              = 5,
     Sending            = 6,
+    Send               = 6,		// same as Sending
     SendError          = 7,
     SendSuccess        = 8,
     SendTimeOut        = 9,

@@ -679,33 +679,33 @@ public class PopupCoinShop : MonoBehaviour {
 		case NetState.Receive:
 				byte msgType = CNetwork.recvPacket.msgType;
 				switch (msgType) {
-				case PacketMessageType.COMM_STORE_ROOM_JOIN_OTHER:				//광역 전송
+				case (byte)PacketMessageType.COMM_STORE_ROOM_JOIN_OTHER:				//광역 전송
 					CNetwork.roomInfo.DecodeRoomJoinOther(CNetwork.recvPacket.msg);
 					break;
-				case PacketMessageType.COMM_STORE_ROOM_LEAVE_OTHER:				//광역 전송
+				case (byte)PacketMessageType.COMM_STORE_ROOM_LEAVE_OTHER:				//광역 전송
 					CNetwork.roomInfo.DecodeRoomLeaveOther(CNetwork.recvPacket.msg);
 					break;
-				case PacketMessageType.COMM_STORE_ROOM_READY_OTHER:				//광역 전송
+				case (byte)PacketMessageType.COMM_STORE_ROOM_READY_OTHER:				//광역 전송
 					CNetwork.roomInfo.DecodeRoomReadyOther(CNetwork.recvPacket.msg);
 					break;
-				case PacketMessageType.COMM_ROOM_REGAME_OTHER:					//광역전송
+				case (byte)PacketMessageType.COMM_ROOM_REGAME_OTHER:					//광역전송
 					CNetwork.roomInfo.DecodeRoomRegameOther(CNetwork.recvPacket.msg);
 					break;
-				case PacketMessageType.COMM_ROOM_IN_OUT_SHOP:
-				case PacketMessageType.COMM_ROOM_IN_OUT_SHOP_OTHER:
+				case (byte)PacketMessageType.COMM_ROOM_IN_OUT_SHOP:
+				case (byte)PacketMessageType.COMM_ROOM_IN_OUT_SHOP_OTHER:
 					CNetwork.roomInfo.DecodeRoomInOutShop(CNetwork.recvPacket.msg);
 					break;
-				case PacketMessageType.COMM_INAPP_STORE_TID_RES:
+				case (byte)PacketMessageType.COMM_INAPP_STORE_TID_RES:
 					MyDebugMsg.Log("network packet type : COMM_INAPP_STORE_TID_RES");
 					recvTID();
 					break;
 
-				case PacketMessageType.COMM_INAPP_STORE_BUY_RES:
+				case (byte)PacketMessageType.COMM_INAPP_STORE_BUY_RES:
 					MyDebugMsg.Log("network packet type : COMM_INAPP_STORE_BUY_RES");
 					recvBuyRes();
 					break;
 
-				case PacketMessageType.COMM_INAPP_APPLE_BUY:	//인앱 구매 서버 결과 패킷 
+				case (byte)PacketMessageType.COMM_INAPP_APPLE_BUY:	//인앱 구매 서버 결과 패킷 
 					// First byte is the result code. On 0 the new coin total follows as a 32-bit
 					// int at offset 1. It is stored before the state change so result 0 redraws
 					// the new balance.
@@ -720,7 +720,7 @@ public class PopupCoinShop : MonoBehaviour {
 
 					SetState( eState.RecvConfirmInAppBuyFromServer );
 					break;
-				case PacketMessageType.COMM_INAPP_GOOGLE_BUY_RES:	// 구글 버전 결과 확인
+				case (byte)PacketMessageType.COMM_INAPP_GOOGLE_BUY_RES:	// 구글 버전 결과 확인
 					// Same layout as the Apple reply: result byte, then on success the coin total
 					// at offset 1.
 					_byServerResult = CNetwork.recvPacket.msg[0];
@@ -735,7 +735,7 @@ public class PopupCoinShop : MonoBehaviour {
 					
 					SetState( eState.RecvConfirmInAppBuyFromServer );
 					break;
-				case PacketMessageType.COMM_POPUP_BOX:			//동일한 허브아이디로 로긴 한경우
+				case (byte)PacketMessageType.COMM_POPUP_BOX:			//동일한 허브아이디로 로긴 한경우
 					CPopupController.PushPopup(CPopupInfo.Index.SameHubIdLogIn);
 					break;
 				default:

@@ -571,7 +571,7 @@ public class PopupGameMenu : MonoBehaviour {
 
 			// Which follow-up runs depends on why the finish was sent: exit goes to the wait room,
 			// restart asks the server to start a new game.
-			if(	CNetwork.recvPacket.msgType == PacketMessageType.COMM_SINGLE_FINISH )
+			if(	CNetwork.recvPacket.msgType == (byte)PacketMessageType.COMM_SINGLE_FINISH )
 			{
 				_loadingController.SetActive(false);
 			
@@ -584,7 +584,7 @@ public class PopupGameMenu : MonoBehaviour {
 					SetState(State.SendNewGame);
 				}
 			}
-			else if(CNetwork.recvPacket.msgType == PacketMessageType.COMM_SINGLE_START )
+			else if(CNetwork.recvPacket.msgType == (byte)PacketMessageType.COMM_SINGLE_START )
 			{
 				_loadingController.SetActive(false);
 				
@@ -592,15 +592,15 @@ public class PopupGameMenu : MonoBehaviour {
 				
 				SetState(State.NewGameEffect);
 			}
-			else if(	CNetwork.recvPacket.msgType == PacketMessageType.COMM_LOGIN_ERR ||
-						CNetwork.recvPacket.msgType == PacketMessageType.COMM_ROOM_CREATE_ERR ||
-						CNetwork.recvPacket.msgType == PacketMessageType.COMM_ROOM_JOIN_ERR ||
-						CNetwork.recvPacket.msgType == PacketMessageType.COMM_ROOM_OUT_ERR ||
-						CNetwork.recvPacket.msgType == PacketMessageType.COMM_START_ERR ||
-						CNetwork.recvPacket.msgType == PacketMessageType.COMM_PLAYING_ERR ||
-						CNetwork.recvPacket.msgType == PacketMessageType.COMM_INVALID_ROOM_INFO ||
-						CNetwork.recvPacket.msgType == PacketMessageType.COMM_SINGLE_FINISH_ERR ||
-						CNetwork.recvPacket.msgType == PacketMessageType.COMM_SINGLE_START_ERR
+			else if(	CNetwork.recvPacket.msgType == (byte)PacketMessageType.COMM_LOGIN_ERR ||
+						CNetwork.recvPacket.msgType == (byte)PacketMessageType.COMM_ROOM_CREATE_ERR ||
+						CNetwork.recvPacket.msgType == (byte)PacketMessageType.COMM_ROOM_JOIN_ERR ||
+						CNetwork.recvPacket.msgType == (byte)PacketMessageType.COMM_ROOM_OUT_ERR ||
+						CNetwork.recvPacket.msgType == (byte)PacketMessageType.COMM_START_ERR ||
+						CNetwork.recvPacket.msgType == (byte)PacketMessageType.COMM_PLAYING_ERR ||
+						CNetwork.recvPacket.msgType == (byte)PacketMessageType.COMM_INVALID_ROOM_INFO ||
+						CNetwork.recvPacket.msgType == (byte)PacketMessageType.COMM_SINGLE_FINISH_ERR ||
+						CNetwork.recvPacket.msgType == (byte)PacketMessageType.COMM_SINGLE_START_ERR
 
 				)
 			{
@@ -617,7 +617,7 @@ public class PopupGameMenu : MonoBehaviour {
 											 "Error code["+errCode+"]\n" + err
 											);
 			}
-			else if( CNetwork.recvPacket.msgType == PacketMessageType.COMM_SAME_HUBID)
+			else if( CNetwork.recvPacket.msgType == (byte)PacketMessageType.COMM_SAME_HUBID)
 			{
 				if(_loadingController.bAni){ _loadingController.SetActive(false); }
 				CPopupController.PushPopup(CPopupInfo.Index.SameHubIdLogIn);

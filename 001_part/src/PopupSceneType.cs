@@ -23,5 +23,9 @@ public enum PopupSceneType
         DailyReward             ,
         BattleMission           ,
         BattleMissionComplete   ,
-        Max
+        Max,
+        /// <summary>
+        /// The hub's own window, opened by the hub plug-in rather than from a popup prefab.
+        /// </summary>
+        HubPopup
 };

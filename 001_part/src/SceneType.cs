@@ -17,4 +17,9 @@ public enum SceneType
     /// SceneTypeMax is 12, the count of scenes from Title at 0.
     /// </summary>
     SceneTypeMax,
+
+    /// <summary>
+    /// No scene: not one of the scene prefabs.
+    /// </summary>
+    None,
 };

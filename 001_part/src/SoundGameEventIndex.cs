@@ -25,5 +25,6 @@ public enum SoundGameEventIndex
 	Attack,
 	ReadyRoomStart,
 	
-    Max
+    Max,
+    Num = Max
 };

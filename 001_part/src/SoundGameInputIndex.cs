@@ -8,5 +8,6 @@ public enum SoundGameInputIndex
     BlockDown,
     BlockCancel,
     
-    Max
+    Max,
+    Num = Max
 };

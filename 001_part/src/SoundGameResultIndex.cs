@@ -6,5 +6,6 @@ public enum SoundGameResultIndex
     GradeUp,
     GradeDown,
     Point,
-    Max
+    Max,
+    Num = Max
 };

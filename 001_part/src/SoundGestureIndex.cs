@@ -9,5 +9,6 @@ public enum SoundGestureIndex
     BodyTouch02,	
     HeadDrag01,
     BodyDrag01,	
-    Max
+    Max,
+    Num = Max
 }

@@ -15,4 +15,5 @@ public enum SoundUIIndex
     /// Max is 11, the number of UI sounds from Back at 0.
     /// </summary>
     Max,
+    Num = Max
 };

@@ -8,7 +8,7 @@ using UnityEngine;
 public sealed class UISpriteController
 {
 	// Add Collider also 
-	public static Sprite AddSprite(GameObject obj, SpriteManager sm, int[,] info, int infoIndex, bool bMakeCollider)
+	public static Sprite AddSprite(GameObject obj, SpriteManager sm, int[,] info, int infoIndex = 0, bool bMakeCollider = false)
 	{
 		Sprite tempSprite;
 		obj.isStatic = true;

@@ -27,4 +27,15 @@ public class UI_ad_01
         BG_TEXTBOX,
         Max,
     }
+
+    /// <summary>
+    /// Names FreeVersionInfo places by; each *_CHANGE row stays the next one.
+    /// </summary>
+    public enum Sprite
+    {
+        BG = (int)Index.I_AD_00,
+        BtnFree = (int)Index.B_FREE,
+        BtnBuy = (int)Index.B_BUY,
+        BtnInfoBG = (int)Index.BG_TEXTBOX,
+    }
 }

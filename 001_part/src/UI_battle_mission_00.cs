@@ -59,4 +59,18 @@ public class UI_battle_mission_00
         I_mission_13,
         Max,
     }
+
+    /// <summary>
+    /// Rows PopupBattleMission places by, and the width and height columns of info. MissionList
+    /// plus a mission type gives that mission's image.
+    /// </summary>
+    public const int BG = (int)Index.BG_TODAY_mission;
+    public const int Back = (int)Index.B_CLOSE;
+    public const int MissionComplete = (int)Index.I_CHECK;
+    public const int RewardCoin = (int)Index.I_COIN;
+    public const int MissionStatus = (int)Index.I_REWARD;
+    public const int MissionStatusComplete = (int)Index.I_GET;
+    public const int MissionList = (int)Index.I_mission_00;
+    public const int W = 2;
+    public const int H = 3;
 }

@@ -20,6 +20,15 @@ public class UI_daily_00
 		BG_DAY_BLUE,
 		BG_DAY_5,
 		BG_TODAY,
-		Max
+		Max,
+
+		/// <summary>
+		/// Day frames by state as PopupDailyReward uses them: days still to come, days already
+		/// received, today's, and the big fifth day.
+		/// </summary>
+		BG3 = BG_DAY_BLUE,
+		BG3_A = BG_DAY_GRAY,
+		BG3_GET = BG_TODAY,
+		BG_BIG = BG_DAY_5
 	}
 }

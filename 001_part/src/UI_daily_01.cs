@@ -83,6 +83,22 @@ public class UI_daily_01
 		BG_DAY_BLUE_TOP,
 		BG_DAY_TODAY_TOP,
 		BG_DAY_5_TOP,
-		Max
+		Max,
+
+		/// <summary>
+		/// Names PopupDailyReward uses. Days already received take the gray tops and the gray
+		/// numbers (N_GRAY_1 + day), days to come the color ones and today the today ones.
+		/// </summary>
+		BGTop_SMALL = BG_DAY_BLUE_TOP,
+		BGTop_SMALL_GET = BG_DAY_TODAY_TOP,
+		BGTop_BIG = BG_DAY_5_TOP,
+		BGTop_BIG_A = BG_DAY_GREY_TOP,
+		Day1 = N_COLOR_1,
+		Day1_GET = N_TODAY_1,
+		GetR = I_GET,
+		Num0 = N_ITEM_0,
+		NumX = N_ITEM_X,
+		OkayR = B_OKAY,
+		OkayP = B_OKAY_CHANGE
 	}
 }

@@ -75,6 +75,25 @@ public class UI_friend_list
 		N_FRIENDS_7,
 		N_FRIENDS_8,
 		N_FRIENDS_9,
-		Max
+		Max,
+
+		/// <summary>
+		/// Names PopupAddFriend uses: the list line, the friend count digits, the eight loading
+		/// frames and the add button with its added mark.
+		/// </summary>
+		Line = LINE,
+		Num0 = N_FRIENDS_0,
+		Progress1 = LOADING_0,
+		Progress8 = LOADING_7,
+		SearchAdd_Add = B_ADD,
+		SearchAdd_Add_Ok = I_ADDED
 	}
+
+	/// <summary>
+	/// Columns of an info row.
+	/// </summary>
+	public const int X = 0;
+	public const int Y = 1;
+	public const int WIDTH = 2;
+	public const int HEIGHT = 3;
 }

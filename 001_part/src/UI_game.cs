@@ -386,6 +386,46 @@ public class UI_game {
         /// Max takes the next ordinal after the last member. Loops bounded by it expect that count
         /// of rows in info.
         /// </summary>
-        Max        //MaxEound
+        Max,        //MaxEound
+
+        /// <summary>
+        /// Item tiles by their slot item image index, as PopupDailyReward adds it: ITEM_0 for days
+        /// already received (gray, like the rest of those days), ITEM_FIAL_0 for today and days to
+        /// come.
+        /// </summary>
+        ITEM_0 = ITEM_GRAY_UP,
+        ITEM_FIAL_0 = ITEM_CLEAN_UP
+    };
+
+    /// <summary>
+    /// Rows AttackCombo draws the combo effect with: combo digits, the combo and attack texts, the
+    /// score digits and the plus sign in front of them.
+    /// </summary>
+    public enum InfoIndex
+    {
+        CBALL_COMBO_INPUT_NUM = (int)Index.COMBO_NUM0,
+        ATTACK_COMBO_EFFECT_COMBO_TEXT = (int)Index.COMBO,
+        ATTACK_COMBO_EFFECT_ATTACKCOMBO_TEXT = (int)Index.ATTACK,
+        ATTACK_COMBO_EFFECT_BASE_SCORE = (int)Index.COMBO_SCORENUM0,
+        ATTACK_COMBO_EFFECT_ADDITIONAL_SCORE = (int)Index.COMBO_PLUS
+    };
+
+    /// <summary>
+    /// Columns of an info row.
+    /// </summary>
+    public enum InfoPos
+    {
+        X = 0,
+        Y,
+        Width,
+        Height
+    };
+
+    /// <summary>
+    /// The opponent's board frame, which GameOtherBoardEffect places its effects on.
+    /// </summary>
+    public enum eOBJ
+    {
+        OBJ_G_OTHERBOARD = (int)Index.NETWORK_BOARD
     };
 }

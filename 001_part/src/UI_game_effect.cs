@@ -91,4 +91,12 @@ public class UI_game_effect {
         //MAX
         Max        //MaxEound
     };
+
+    /// <summary>
+    /// The game over text shown on the opponent's board.
+    /// </summary>
+    public enum eOBJ
+    {
+        OBJ_G_GAMEOVER = (int)Index.GAMEOVER
+    };
 }

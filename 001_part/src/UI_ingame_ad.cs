@@ -28,4 +28,15 @@ public class UI_ingame_ad {
         //MAX
         Max        //MaxEound
     };
+
+    /// <summary>
+    /// Names PopupAd places by: BG is the black cover stretched over the screen, Edge the ad frame.
+    /// </summary>
+    public enum UIIndex
+    {
+        BG = (int)Index.BG_BLACK,
+        Edge = (int)Index.BG_INGAMEAD,
+        Skip = (int)Index.B_SKIP,
+        TextBox = (int)Index.BG_TEXT_BOX
+    };
 }

@@ -88,6 +88,18 @@ public class UI_itemslot2
 
         Max,
     }
+
+    /// <summary>
+    /// Names PopupRewardAd places by: the item box, the first big item (the slot item's SPRITE
+    /// column is added to it), the count digits and the x in front of them.
+    /// </summary>
+    public enum name
+    {
+        itemBlank = (int)Index.I_ITEM_BOX,
+        swordItem1 = (int)Index.BIG_ITEM_UP,
+        number0 = (int)Index.N_ITEM_0,
+        slashNumber = (int)Index.N_ITEM_X,
+    }
 	/// <summary>
 	/// Each row is x, y, width, height, screen x, screen y. y is the far edge of the rect:
 	/// BIG_ITEM_UP has y 102 and height 102.

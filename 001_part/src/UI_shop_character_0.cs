@@ -136,4 +136,28 @@ public class UI_shop_character_0
 		/// </summary>
 		Max
     };
+
+    /// <summary>
+    /// Names CostumeItemShop draws its money line with: the exchange button, the coin mark and the
+    /// first coin digit.
+    /// </summary>
+    public enum Sprite
+    {
+        Exchange = (int)Index.B_EXCHANGE,
+        Money = (int)Index.I_COIN_MINE,
+        Number = (int)Index.T_COIN_0,
+    };
+}
+
+/// <summary>
+/// Rows of UI_shop_character_0 that CostumeShopCostumeCommon places: the page arrows, the buy
+/// button, the small item box and the price coin beside it.
+/// </summary>
+public enum UI_Shop_Ch0
+{
+    ArrowL = (int)UI_shop_character_0.Index.B_PAGE_L,
+    ArrowR = (int)UI_shop_character_0.Index.B_PAGE_R,
+    Get = (int)UI_shop_character_0.Index.B_BUY,
+    More = (int)UI_shop_character_0.Index.BG_ITEM_SMALL,
+    Gold = (int)UI_shop_character_0.Index.I_COIN_PRICE,
 }

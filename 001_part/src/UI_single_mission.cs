@@ -111,6 +111,22 @@ public class UI_single_mission
 		/// <summary>
 		/// Max is 39, the row count of info.
 		/// </summary>
-		Max
+		Max,
+
+		/// <summary>
+		/// Names SingleMission lays the list out with. Each mission box gets a status frame (closed
+		/// until set), and its score multiplier is drawn as x and small digits, or ? when the
+		/// mission is coming soon.
+		/// </summary>
+		BG = BG_SINGLE_MISSION,
+		ScrollBar = I_SCROLL,
+		ListBG = I_MISSION_BOX,
+		ListStatus = I_MISSION_CLOSED,
+		ListStatusDeactivate = I_MISSION_CLOSED,
+		ListStatusComplete = I_MISSON_COMPLETE,
+		ListStatusCurrent = I_MISSION_ONGOING,
+		ListScore = T_SCORE_S_X,
+		ListScoreNumber = T_SCORE_S_0,
+		ListScoreCount = T_SCORE_S_Q
     };
 }

@@ -74,4 +74,30 @@ public class UI_tutorial_0
 		/// </summary>
 		Max 
     };
+
+    /// <summary>
+    /// Names PopupReward and PopupRewardAd place by: the backdrop, the box title and the corner
+    /// button with its pressed row.
+    /// </summary>
+    public enum name
+    {
+        phase0_UI = (int)Index.TUTORIAL_BG,
+        boxTitle4WordPopup = (int)Index.CONGRATULATION,
+        button4EffectDial = (int)Index.B_NEXT,
+        button4EffectDialAfter = (int)Index.B_NEXT_CHANGE,
+    };
+
+    /// <summary>
+    /// Names PopupTutorial places by. The two contents rows are placeholders the tutorial data
+    /// replaces; the reward row is the item picture shown on the free-version page.
+    /// </summary>
+    public enum SPRITE
+    {
+        TUTORIAL_BUTTON_BG = (int)Index.TUTORIAL_BG,
+        TUTORIAL_BUTTON_CONTENTS_0 = (int)Index.GOOD_JOB,
+        TUTORIAL_BUTTON_CONTENTS_1 = (int)Index.GOOD_JOB_I,
+        TUTORIAL_BUTTON_OK = (int)Index.B_NEXT,
+        TUTORIAL_BUTTON_PRESS = (int)Index.B_NEXT_CHANGE,
+        TUTORIAL_REWARD = (int)Index.APPLE_HAIRACC_BUY,
+    };
 }

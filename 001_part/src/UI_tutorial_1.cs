@@ -67,4 +67,25 @@ public class UI_tutorial_1
 		/// </summary>
 		Max 
     };
+
+    /// <summary>
+    /// Names PopupReward and PopupRewardAd place by: the box and the OK button below it with its
+    /// pressed row.
+    /// </summary>
+    public enum name
+    {
+        BOX = (int)Index.TUTORIAL_BOX,
+        box4WordPopupButton = (int)Index.B_OKAY,
+        box4WordPopupButtonAfter = (int)Index.B_OKAY_CHANGE,
+    };
+
+    /// <summary>
+    /// Names PopupTutorial places by; the contents rows are placeholders the tutorial data replaces.
+    /// </summary>
+    public enum SPRITE
+    {
+        TUTORIAL_BOX = (int)Index.TUTORIAL_BOX,
+        TUTORIAL_CONTENTS_0 = (int)Index.BAD_ITEM,
+        TUTORIAL_CONTENTS_1 = (int)Index.BAD_ITEM_I,
+    };
 }

@@ -76,4 +76,11 @@ public class UI_pop_up {
 		TUTORIAL_BG,
 		Max
 	}
+
+	/// <summary>
+	/// The pop-up board PopupView draws under the text and buttons.
+	/// </summary>
+	public enum index {
+		pop_up = (int)Index.BOARD,
+	}
 }

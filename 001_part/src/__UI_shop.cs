@@ -70,3 +70,13 @@ public class UI_shop {
 		Max
 	}
 }
+
+/// <summary>
+/// Rows of UI_shop that CostumeShopCostumeCommon places: the costume page background and its close
+/// button.
+/// </summary>
+public enum UI_Shop
+{
+	BG = (int)UI_shop.Index.BG_SET_PAGE,
+	Exit = (int)UI_shop.Index.B_CLOSE,
+}

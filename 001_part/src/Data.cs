@@ -1,0 +1,8 @@
+// SingleFriendListView.cs imports this namespace; none of the names it uses live here, so it only
+// has to exist.
+namespace Data
+{
+	internal static class DataNamespace
+	{
+	}
+}
