@@ -210,7 +210,7 @@ namespace Host
 
 		static void Dump(Transform t, string indent)
 		{
-			TextMesh text = t.GetComponent<TextMesh>();
+			TextMesh text = t.gameObject.GetComponent<TextMesh>();
 			Out.WriteLine(indent + t.gameObject.name + (t.gameObject.active ? "" : " (inactive)")
 				+ (text != null && !string.IsNullOrEmpty(text.text) ? " \"" + text.text.Replace("\n", "\\n") + "\"" : ""));
 			for (int i = 0; i < t.childCount; i++)

@@ -690,6 +690,7 @@ public class GameNetReadyRoom : MonoBehaviour
                         break;
                     case (byte)PacketMessageType.COMM_ROOM_OUT_SHOP_ACK:
                         break;
+                    case (byte)PacketMessageType.COMM_ROOM_OUT_SHOP_OTHER:
                     case (byte)PacketMessageType.COMM_ROOM_STATE_OTHER:
                         CNetwork.roomInfo.DecodeRoomInOutShop( CNetwork.recvPacket.msg );
                         if( CNetwork.roomInfo.otherUserInfo.byState == (byte)eNetState.Shop )

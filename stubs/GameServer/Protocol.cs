@@ -199,7 +199,7 @@ public sealed partial class GameServer
 			break;
 		case M.DAILY_INFO:
 			{
-				int[] ids = _slotItems.Where(i => i.Value[0] > 0).Select(i => i.Key).ToArray();
+				int[] ids = RewardItems();
 				Pk p = new Pk().U8(0).U8(6);
 				for (int day = 1; day <= 5; day++)
 				{
@@ -213,7 +213,7 @@ public sealed partial class GameServer
 		case M.DAILY_REWARD:
 			{
 				int day = DailyDay(u);
-				int[] ids = _slotItems.Where(i => i.Value[0] > 0).Select(i => i.Key).ToArray();
+				int[] ids = RewardItems();
 				if (day > 0)
 				{
 					u.DailyStreak = day;
@@ -226,7 +226,7 @@ public sealed partial class GameServer
 			break;
 		case M.ADVERTISEMENT_CLICK:
 			{
-				int[] ids = _slotItems.Where(i => i.Value[0] > 0).Select(i => i.Key).ToArray();
+				int[] ids = RewardItems();
 				if (u.AdClicks >= AdClicksPerDay || ids.Length == 0)
 				{
 					s.Send(type, new Pk().U8(1));
@@ -256,11 +256,19 @@ public sealed partial class GameServer
 			BuyCostume(s, b[0] == 1 ? _chars : _costumes, b[0] == 1 ? u.Chars : u.Costumes, U16(b, 1));
 			break;
 		case M.UPDATE_ITEM_EQUIP_COSTUME:
-			u.WearChar = U16(b, 0);
-			u.Wear.Clear();
-			for (int i = 0; i < b[2]; i++)
-				u.Wear.Add(U16(b, 3 + 2 * i));
-			s.Send(type, new Pk().U8(0).U8(0));
+			{
+				// [u16 charId][u8 n][n x u16 costumeId] -> [u8 result][u8 result]: 0, or 1 when one
+				// of them is neither owned nor free
+				List<int> wear = Enumerable.Range(0, b[2]).Select(i => U16(b, 3 + 2 * i)).ToList();
+				bool owned = Owns(u.Chars, _chars, U16(b, 0)) && wear.All(id => Owns(u.Costumes, _costumes, id));
+				if (owned)
+				{
+					u.WearChar = U16(b, 0);
+					u.Wear.Clear();
+					u.Wear.AddRange(wear);
+				}
+				s.Send(type, new Pk().U8(owned ? 0 : 1).U8(owned ? 0 : 1));
+			}
 			break;
 		case M.ITEM_BUY_SLOT:
 			BuySlot(s, b[0]);
@@ -550,6 +558,8 @@ public sealed partial class GameServer
 		return (u.DailyDate == DateTime.Today.AddDays(-1) ? u.DailyStreak % 5 : 0) + 1;
 	}
 
+	// Daily and advertisement rewards hand out the slot items that are sold.
+	int[] RewardItems() { return _slotItems.Where(i => i.Value[0] > 0).Select(i => i.Key).ToArray(); }
 	static int DailyItem(int[] ids, int day) { return ids[(day - 1) % ids.Length]; }
 	static int DailyCount(int day) { return day == 5 ? 3 : 1; }
 
@@ -575,6 +585,12 @@ public sealed partial class GameServer
 			owned.Add(id);
 		}
 		s.Send(M.ITEM_BUY_COSTUME, new Pk().U8(result).I16(id).I32(u.Money));
+	}
+
+	static bool Owns(List<int> owned, Dictionary<int, int> prices, int id)
+	{
+		int price;
+		return owned.Contains(id) || prices.TryGetValue(id, out price) && price == 0;
 	}
 
 	// [u8 itemId] -> [u8 result][u8 itemId][u8 count][i32 money]; results as CNetwork.NetResult:

@@ -165,7 +165,7 @@ namespace UnityEngine
 				if (go == null)
 					Debug.Log("UnitySendMessage: no object " + gameObjectName + " for " + methodName);
 				else
-					go.SendMessage(methodName, message, SendMessageOptions.DontRequireReceiver);
+					go.SendMessage(methodName, message, true, SendMessageOptions.DontRequireReceiver);
 			});
 		}
 

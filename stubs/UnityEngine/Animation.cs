@@ -61,18 +61,15 @@ namespace UnityEngine
 			return clips.Count;
 		}
 
+		// The default clip plays under its name (blank placeholders count no clip).
 		public bool Play()
 		{
-			if (clip == null)
-				return false;
-			if (!names.Contains(clip.name ?? ""))
-				AddClip(clip, clip.name ?? "");
-			return Play(clip.name ?? "");
+			return clip != null && Play(clip.name);
 		}
 
 		public bool Play(string animation)
 		{
-			if (!names.Contains(animation))
+			if (Clip(animation) == null)
 			{
 				Debug.Log("The animation state " + animation + " could not be played because it couldn't be found!");
 				return false;
@@ -91,7 +88,7 @@ namespace UnityEngine
 		// CompleteOthers starts it when the sequence ends, PlayNow at once.
 		public AnimationState PlayQueued(string animation, QueueMode queue)
 		{
-			if (!names.Contains(animation))
+			if (Clip(animation) == null)
 				return null;
 			if (queue == QueueMode.PlayNow || !isPlaying)
 				Play(animation);
@@ -122,13 +119,16 @@ namespace UnityEngine
 			return false;
 		}
 
+		AnimationClip Clip(string name)
+		{
+			int i = names.IndexOf(name);
+			return i >= 0 ? clips[i] : clip != null && clip.name == name ? clip : null;
+		}
+
 		// A looping clip never ends.
 		float End(int i)
 		{
-			AnimationClip c = clips[names.IndexOf(playing[i])];
-			if (wrapMode == WrapMode.Loop)
-				return float.MaxValue;
-			return starts[i] + (c == null ? 0f : c.length);
+			return wrapMode == WrapMode.Loop ? float.MaxValue : starts[i] + Clip(playing[i]).length;
 		}
 	}
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
 	public enum RuntimePlatform
 	{
 		OSXEditor = 0,
-		WindowsEditor = 7,
 		IPhonePlayer = 8,
 		Android = 11
 	}
@@ -26,8 +25,7 @@ namespace UnityEngine
 
 	public enum NetworkReachability
 	{
-		NotReachable,
-		ReachableViaCarrierDataNetwork,
+		ReachableViaCarrierDataNetwork = 1,
 		ReachableViaLocalAreaNetwork
 	}
 

@@ -133,11 +133,6 @@ namespace UnityEngine
 			SendMessage(methodName, null, false, options);
 		}
 
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			SendMessage(methodName, value, true, options);
-		}
-
 		internal void SendMessage(string methodName, object value, bool hasValue, SendMessageOptions options)
 		{
 			if (!Messages.Send(this, methodName, value, hasValue) && options == SendMessageOptions.RequireReceiver)

@@ -25,7 +25,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27,
 		A = 97,
 		B = 98,
@@ -34,13 +33,8 @@ namespace UnityEngine
 
 	public enum DeviceOrientation
 	{
-		Unknown,
-		Portrait,
-		PortraitUpsideDown,
-		LandscapeLeft,
-		LandscapeRight,
-		FaceUp,
-		FaceDown
+		LandscapeLeft = 3,
+		LandscapeRight = 4
 	}
 
 	public static class Input
@@ -201,7 +195,6 @@ namespace UnityEngine
 	public struct Resolution
 	{
 		public int width { get; set; }
-		public int height { get; set; }
 		public int refreshRate { get; set; }
 	}
 
@@ -212,7 +205,7 @@ namespace UnityEngine
 
 		public static Resolution currentResolution
 		{
-			get { return new Resolution { width = width, height = height, refreshRate = 60 }; }
+			get { return new Resolution { width = width, refreshRate = 60 }; }
 		}
 
 		public static void SetResolution(int width, int height, bool fullscreen)

@@ -21,11 +21,6 @@ namespace UnityEngine
 			return new Vector3(v.x, v.y, 0f);
 		}
 
-		public static implicit operator Vector2(Vector3 v)
-		{
-			return new Vector2(v.x, v.y);
-		}
-
 		public override string ToString()
 		{
 			return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ")";
@@ -174,7 +169,6 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		public int value;
 	}
 
 	public static class Mathf

@@ -71,11 +71,6 @@ namespace UnityEngine
 			EngineLoop.DestroyLater(obj, t);
 		}
 
-		public static void DestroyObject(Object obj)
-		{
-			EngineLoop.DestroyLater(obj, 0f);
-		}
-
 		public static void DestroyObject(Object obj, float t)
 		{
 			EngineLoop.DestroyLater(obj, t);
@@ -102,31 +97,10 @@ namespace UnityEngine
 		public Animation animation { get { return go == null ? null : go.animation; } }
 		public Renderer renderer { get { return go == null ? null : go.renderer; } }
 		public GUIText guiText { get { return go == null ? null : go.guiText; } }
-		public Camera camera { get { return go == null ? null : go.camera; } }
-
-		public Component GetComponent(Type type)
-		{
-			return go.GetComponent(type);
-		}
 
 		public Component GetComponent(string type)
 		{
 			return go.GetComponent(type);
-		}
-
-		public T GetComponent<T>() where T : Component
-		{
-			return go.GetComponent<T>();
-		}
-
-		public void SendMessage(string methodName)
-		{
-			go.SendMessage(methodName, null, false, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			go.SendMessage(methodName, value, true, SendMessageOptions.RequireReceiver);
 		}
 
 		public void SendMessageUpwards(string methodName)

@@ -165,9 +165,7 @@ namespace UnityEngine
 		MiddleLeft,
 		MiddleCenter,
 		MiddleRight,
-		LowerLeft,
-		LowerCenter,
-		LowerRight
+		LowerCenter
 	}
 
 	public class TextMesh : Component
