@@ -93,14 +93,16 @@ namespace Host
 			return ok;
 		}
 
-		// One command; false for quit.
+		// One command; false for quit. A path runs to the end of the line (names may hold spaces).
 		public static bool Run(string line)
 		{
-			string[] w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-			if (w.Length == 0 || w[0].StartsWith("#"))
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
 				return true;
-			string arg = w.Length > 1 ? w[1] : null;
-			switch (w[0])
+			int space = line.IndexOf(' ');
+			string command = space < 0 ? line : line.Substring(0, space);
+			string arg = space < 0 ? null : line.Substring(space + 1).Trim();
+			switch (command)
 			{
 				case "frames":
 					Step(int.Parse(arg, CultureInfo.InvariantCulture));
@@ -115,10 +117,13 @@ namespace Host
 					Step(1);
 					break;
 				case "move":
+					string[] w = arg.Split(' ');
+					float dx = 0f, dy = 0f;
+					if (w.Length > 2 && float.TryParse(w[w.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out dx)
+						&& float.TryParse(w[w.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out dy))
+						arg = string.Join(" ", w, 0, w.Length - 2);
 					Vector2 p = ScreenPoint(Find(arg));
-					if (w.Length > 3)
-						p = new Vector2(p.x + Number(w[2]), p.y + Number(w[3]));
-					Input.Move(p, Find(arg));
+					Input.Move(new Vector2(p.x + dx, p.y + dy), Find(arg));
 					Step(1);
 					break;
 				case "release":
@@ -132,7 +137,7 @@ namespace Host
 				case "type":
 					if (TouchScreenKeyboard.Current == null || !TouchScreenKeyboard.Current.active)
 						throw new ArgumentException("no keyboard open: " + line);
-					TouchScreenKeyboard.Current.Submit(line.Trim().Substring(4).Trim());
+					TouchScreenKeyboard.Current.Submit(arg ?? "");
 					Step(1);
 					break;
 				case "pause":
@@ -201,11 +206,6 @@ namespace Host
 		{
 			Vector3 p = go.transform.position;
 			return new Vector2(Mathf.Clamp(Screen.width / 2f + p.x, 0f, Screen.width - 1), Mathf.Clamp(Screen.height / 2f + p.y, 0f, Screen.height - 1));
-		}
-
-		static float Number(string s)
-		{
-			return float.Parse(s, CultureInfo.InvariantCulture);
 		}
 
 		static void Dump(Transform t, string indent)
