@@ -108,9 +108,11 @@ namespace Host
 					Step(int.Parse(arg, CultureInfo.InvariantCulture));
 					break;
 				case "tap":
+					// Release ends the touch where it is, so it is queued once the press has been taken.
 					Input.Press(ScreenPoint(Find(arg)), Find(arg));
+					Step(1);
 					Input.Release();
-					Step(2);
+					Step(1);
 					break;
 				case "press":
 					Input.Press(ScreenPoint(Find(arg)), Find(arg));
@@ -200,12 +202,12 @@ namespace Host
 			return go;
 		}
 
-		// Art has no placement, so a touch goes to the screen point of the object's UI position
-		// (pixels from the screen centre), kept on the screen.
+		// Art has no placement, so a touch goes where the object's UI position puts it: the UI
+		// cameras show two units a pixel around the screen centre (MyUIScreen), kept on the screen.
 		static Vector2 ScreenPoint(GameObject go)
 		{
 			Vector3 p = go.transform.position;
-			return new Vector2(Mathf.Clamp(Screen.width / 2f + p.x, 0f, Screen.width - 1), Mathf.Clamp(Screen.height / 2f + p.y, 0f, Screen.height - 1));
+			return new Vector2(Mathf.Clamp(Screen.width / 2f + p.x / 2f, 0f, Screen.width - 1), Mathf.Clamp(Screen.height / 2f + p.y / 2f, 0f, Screen.height - 1));
 		}
 
 		static void Dump(Transform t, string indent)

@@ -23,7 +23,7 @@ public class Arrange3 : MonoBehaviour
     [System.NonSerialized]private float		m_FixedDeltaY;				// 기준 Y 변화값
     [System.NonSerialized]private bool		m_CursorMoved;				// 커서가 움직였는지?
     [System.NonSerialized]private bool		m_BlockDown;					// 블럭을 내렸는지?
-    [System.NonSerialized]public GameObject    m_ParentOBJ;				    // 게임 판의 부모 게임 오브젝트
+    public GameObject    m_ParentOBJ;				    // 게임 판의 부모 게임 오브젝트
     
     // for item
     public GameObject   m_ItemPackman;				// 팩맨 아이템을 표시하는 객체

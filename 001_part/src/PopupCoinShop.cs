@@ -477,8 +477,8 @@ public class PopupCoinShop : MonoBehaviour {
 
 		UISpriteController.HideSprite(_sCursor);
 
-		// The free-coin button is hidden when Document.UsingTapjoy() is true.
-		if( Document.UsingTapjoy() ) {
+		// The free-coin button opens the Tapjoy offer wall, so it is hidden where Tapjoy is not used.
+		if( !Document.UsingTapjoy() ) {
 			UISpriteController.HideSprite(_spriteUI[(int)UIIndex.FreeCoin]);
 		}
 

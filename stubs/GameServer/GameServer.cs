@@ -1,6 +1,7 @@
 // Stand-in for the game's servers, on 127.0.0.1 only: the redirect web service that
-// ServerRedirection asks over HTTP (it answers with this server's own TCP port), and the game
-// server that CNetworkController talks to over TCP. Every TCP packet, both ways, is one frame:
+// ServerRedirection asks over HTTP (it answers with this server's own TCP port), the currency
+// callback the offer wall's server calls over HTTP (.../offer_credit?snuid=HUBUID&currency=COINS),
+// and the game server that CNetworkController talks to over TCP. Every TCP packet, both ways, is one frame:
 // [u8 type][i32 big-endian payload length][payload]; payload integers are big-endian.
 // The game protocol itself is in Protocol.cs.
 //
@@ -106,17 +107,24 @@ public sealed partial class GameServer : IDisposable
 				}
 				string target = head.ToString().Split(' ')[1];
 				string status = "404 Not Found", body = "";
-				if (target.Contains("redirect.c2s"))
+				Dictionary<string, string> query = new Dictionary<string, string>();
+				int q = target.IndexOf('?');
+				foreach (string pair in target.Substring(q + 1).Split('&'))
 				{
-					Dictionary<string, string> query = new Dictionary<string, string>();
-					int q = target.IndexOf('?');
-					foreach (string pair in target.Substring(q + 1).Split('&'))
-					{
-						string[] kv = pair.Split('=');
-						if (kv.Length == 2)
-							query[kv[0]] = Uri.UnescapeDataString(kv[1]);
-					}
-					long uid;
+					string[] kv = pair.Split('=');
+					if (kv.Length == 2)
+						query[kv[0]] = Uri.UnescapeDataString(kv[1]);
+				}
+				long uid;
+				int coins;
+				if (target.Contains("/offer_credit?") && long.TryParse(query.GetValueOrDefault("snuid"), out uid)
+					&& int.TryParse(query.GetValueOrDefault("currency"), out coins))
+				{
+					CreditOffer(uid, coins);
+					status = "200 OK";
+				}
+				else if (target.Contains("redirect.c2s"))
+				{
 					string lang;
 					if (long.TryParse(query.GetValueOrDefault("uid"), out uid) && query.TryGetValue("lang", out lang) && lang.Length == 2)
 					{

@@ -8,12 +8,14 @@
 //   user block   [i32 seq][u8 len][nick][i16 country][i32 point][i32 win][i32 lose][i32 rank]
 //                [u8 grade][u8 roomState][equip block]       room member
 //   error        [u8 code][u8 len][text]                      type 3
-// Store receipts are never credited: the stand-in cannot verify them.
+// Store receipts are never credited: the stand-in cannot verify them. A user's nickname is the
+// hub's user name (the stand-in hub's accounts.json), as the game matches hub friends by it.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.Json;
 using System.Xml;
 
 public sealed partial class GameServer
@@ -74,6 +76,7 @@ public sealed partial class GameServer
 		public readonly byte[] MissionStatus = new byte[3];	// 0 open, 2 done
 		public bool MissionRewarded, InSingle;
 		public User BattleFrom;	// pending friend battle request
+		public readonly Queue<int> Rewards = new Queue<int>();	// coins credited by the offer wall, not yet shown
 		public Session Session;
 
 		public int Grade { get { return Math.Min(MaxGrade, 1 + Point / PointsPerGrade); } }
@@ -166,8 +169,18 @@ public sealed partial class GameServer
 			}
 			break;
 		case M.MY_REWARD:
-			// Nothing is ever left pending: every grant comes with the reply that causes it.
-			s.Send(type, new Pk().U8(1));
+			// One pending reward: [u8 0][i32 money][i32 coins][u8 0 costumes][u8 0 slot items][u8 1][u8 len][message];
+			// the message flag has the client ask again. [u8 1] when none is left.
+			if (u.Rewards.Count == 0)
+			{
+				s.Send(type, new Pk().U8(1));
+				break;
+			}
+			{
+				int coins = u.Rewards.Dequeue();
+				u.Money += coins;
+				s.Send(type, new Pk().U8(0).I32(u.Money).I32(coins).U8(0).U8(0).U8(1).S8(coins + " free coins from the offer wall"));
+			}
 			break;
 		case M.NOTICE:
 			{
@@ -428,6 +441,9 @@ public sealed partial class GameServer
 			_users.Add(u);
 			_byUid[uid] = u;
 		}
+		string name = HubUserName(uid);
+		if (name != null)
+			u.Nick = name;
 		if (u.Session != null && u.Session != s)
 		{
 			Session old = u.Session;
@@ -440,6 +456,32 @@ public sealed partial class GameServer
 		NewDay(u);
 		s.Send(M.CONNECT_GLOBAL, new Pk().U8(0).U8(0).U8(0).U8(0).U8(u.AdClicks >= AdClicksPerDay ? 1 : 0).U8(DailyDay(u))
 			.S8(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")));
+	}
+
+	// The user name of a hub account, null for a uid the hub does not know.
+	static string HubUserName(long uid)
+	{
+		string dir = Environment.GetEnvironmentVariable("HUB_STANDIN_DIR");
+		string path = Path.Combine(string.IsNullOrEmpty(dir) ? Path.Combine(Path.GetTempPath(), "hub-standin") : dir, "accounts.json");
+		if (uid == 0 || !File.Exists(path))
+			return null;
+		foreach (JsonElement a in JsonDocument.Parse(File.ReadAllText(path)).RootElement.EnumerateArray())
+		{
+			if (a.GetProperty("uid").GetInt64() == uid)
+				return a.GetProperty("username").GetString();
+		}
+		return null;
+	}
+
+	// The offer wall's server credits coins for a hub uid; they wait for the user's MY_REWARD.
+	public void CreditOffer(long uid, int coins)
+	{
+		lock (_gate)
+		{
+			User u;
+			if (_byUid.TryGetValue(uid, out u))
+				u.Rewards.Enqueue(coins);
+		}
 	}
 
 	// A closed connection leaves its room (losing a match in play) and its user goes offline.

@@ -1,5 +1,9 @@
 // Stand-in for the C2S Tapjoy plug-in (offer wall and virtual currency): nothing is shown, the
 // currency balance is kept in memory, and each call's outcome goes to the notifier as a code.
+// An offer taken on the wall is paid as Tapjoy's server does it: a currency callback to the game's
+// server (http://offers.example/offer_credit?snuid=USERID&currency=N, through the proxy setting of
+// the run) for the user set by setUserID.
+using System.Net.Http;
 using UnityEngine;
 
 public class C2STapjoyPlugin
@@ -13,6 +17,9 @@ public class C2STapjoyPlugin
 	const int FEATUREDAPP_FAILED = 7;
 	const int SPENDPOINTS_FAILED = 8;
 	const int AWARDPOINTS_FAILED = 9;
+
+	// Set by a test only: the next offer wall shown has an offer of that many coins taken.
+	public static int TakeOfferForTest;
 
 	string m_notifierObject;
 	string m_notifierMethod;
@@ -48,9 +55,15 @@ public class C2STapjoyPlugin
 		Debug.Log("Tapjoy connected: app " + m_appId + ", user " + m_userId);
 	}
 
-	// The offer wall closes at once: no offer is taken.
+	// The offer wall closes at once, after the offer a test set up is taken.
 	public void showOffers()
 	{
+		if (TakeOfferForTest > 0)
+		{
+			using (HttpClient http = new HttpClient())
+				http.GetAsync("http://offers.example/offer_credit?snuid=" + m_userId + "&currency=" + TakeOfferForTest).Wait();
+			TakeOfferForTest = 0;
+		}
 		Notify(CLOSE);
 	}
 

@@ -20,6 +20,7 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		public float length = 0.5f;
+		public WrapMode wrapMode;
 	}
 
 	public sealed class AnimationState
@@ -35,11 +36,25 @@ namespace UnityEngine
 		List<string> playing = new List<string>();
 		List<float> starts = new List<float>();
 		public AnimationClip clip;
+		public AnimationClip[] animations;
+		bool registered;
+
+		void Register()
+		{
+			if (registered)
+				return;
+			registered = true;
+			if (animations != null)
+				foreach (AnimationClip c in animations)
+					if (c != null)
+						AddClip(c, c.name ?? "");
+		}
 		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 
 		internal override void OnActivate()
 		{
+			Register();
 			if (playAutomatically && clip != null)
 				Play();
 		}
@@ -69,6 +84,7 @@ namespace UnityEngine
 
 		public bool Play(string animation)
 		{
+			Register();
 			if (Clip(animation) == null)
 			{
 				Debug.Log("The animation state " + animation + " could not be played because it couldn't be found!");
@@ -88,6 +104,7 @@ namespace UnityEngine
 		// CompleteOthers starts it when the sequence ends, PlayNow at once.
 		public AnimationState PlayQueued(string animation, QueueMode queue)
 		{
+			Register();
 			if (Clip(animation) == null)
 				return null;
 			if (queue == QueueMode.PlayNow || !isPlaying)
@@ -128,7 +145,8 @@ namespace UnityEngine
 		// A looping clip never ends.
 		float End(int i)
 		{
-			return wrapMode == WrapMode.Loop ? float.MaxValue : starts[i] + Clip(playing[i]).length;
+			AnimationClip c = Clip(playing[i]);
+			return wrapMode == WrapMode.Loop || c.wrapMode == WrapMode.Loop ? float.MaxValue : starts[i] + c.length;
 		}
 	}
 }
