@@ -39,6 +39,8 @@ public class NetworkTests
 	[Fact]
 	public void LoginRequestReachesServerAndMyInfoDecodes()
 	{
+		// A hub that knows no account: the server names the user itself.
+		Environment.SetEnvironmentVariable("HUB_STANDIN_DIR", System.IO.Directory.CreateTempSubdirectory().FullName);
 		using (GameServer server = GameServer.Start(0, 0))
 		{
 			ConnectTo(server.TcpPort);
