@@ -102,6 +102,7 @@ namespace Host
 			int space = line.IndexOf(' ');
 			string command = space < 0 ? line : line.Substring(0, space);
 			string arg = space < 0 ? null : line.Substring(space + 1).Trim();
+			GameObject target;
 			switch (command)
 			{
 				case "frames":
@@ -109,13 +110,15 @@ namespace Host
 					break;
 				case "tap":
 					// Release ends the touch where it is, so it is queued once the press has been taken.
-					Input.Press(ScreenPoint(Find(arg)), Find(arg));
+					target = Find(arg);
+					Input.Press(ScreenPoint(target), target);
 					Step(1);
 					Input.Release();
 					Step(1);
 					break;
 				case "press":
-					Input.Press(ScreenPoint(Find(arg)), Find(arg));
+					target = Find(arg);
+					Input.Press(ScreenPoint(target), target);
 					Step(1);
 					break;
 				case "move":
@@ -124,8 +127,9 @@ namespace Host
 					if (w.Length > 2 && float.TryParse(w[w.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out dx)
 						&& float.TryParse(w[w.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out dy))
 						arg = string.Join(" ", w, 0, w.Length - 2);
-					Vector2 p = ScreenPoint(Find(arg));
-					Input.Move(new Vector2(p.x + dx, p.y + dy), Find(arg));
+					target = Find(arg);
+					Vector2 p = ScreenPoint(target);
+					Input.Move(new Vector2(p.x + dx, p.y + dy), target);
 					Step(1);
 					break;
 				case "release":

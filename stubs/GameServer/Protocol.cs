@@ -38,11 +38,12 @@ public sealed partial class GameServer
 	// Rules of the stand-in.
 	const int StartMoney = 1000, MaxSlotCount = 99, MaxFriends = 59, AdClicksPerDay = 10, MissionReward = 500;
 	const int WinPoint = 10, LosePoint = 5, WinMoney = 100, LoseMoney = 20, PointsPerGrade = 100, MaxGrade = 25;
-	// Today's three battle missions are types (day + offset) % 14 (eBattleMissionType order),
-	// each with the target below.
+	// Today's three battle missions are types (day + offset) % 14 (eBattleMissionType order)
+	// unless SetMissions chose them, each with the target below.
 	static readonly int[] MissionOffsets = { 0, 5, 9 };
 	static readonly int[] MissionTargets = { 20000, 3, 3, 2, 2, 1, 3, 1, 1, 1, 5, 2, 200, 1 };
-	const int ReachScore = 0, PlayCountinue = 2;	// the mission types the server itself counts
+	// The mission types the server itself counts: those the game cannot see.
+	const int ReachScore = 0, PlayCountinue = 2, ConsecutiveGames = 3, ConsecutiveDefeats = 4, GradeHigher = 8, AnotherCountry = 9, SameEnemy = 11;
 	// Coin packs of the store (CProductList.GoogleProductID order).
 	const string CoinPid = "com.galrarex.puzzlefamilyvs.normal.freefull.google.global.android.common.coin0";
 	static readonly int[] CoinPacks = { 8000, 25000, 44000, 95000, 320000, 600000 };
@@ -73,6 +74,9 @@ public sealed partial class GameServer
 		public readonly List<User> Friends = new List<User>();
 		public DateTime Day, DailyDate;
 		public int DailyStreak, AdClicks, Battles, BattleBest, NoticesSeen;
+		public int WinStreak, LoseStreak, PlayedOn;					// PlayedOn: the most losses in a row played on after today
+		public bool BeatHigher, BeatForeign;
+		public readonly Dictionary<long, int> Met = new Dictionary<long, int>();	// opponent uid -> battles today
 		public readonly byte[] MissionStatus = new byte[3];	// 0 open, 2 done
 		public bool MissionRewarded, InSingle;
 		public User BattleFrom;	// pending friend battle request
@@ -441,9 +445,10 @@ public sealed partial class GameServer
 			_users.Add(u);
 			_byUid[uid] = u;
 		}
-		string name = HubUserName(uid);
+		string name = HubAccount(uid, "username");
 		if (name != null)
 			u.Nick = name;
+		u.Country = CountryNumeric(HubAccount(uid, "country"));
 		if (u.Session != null && u.Session != s)
 		{
 			Session old = u.Session;
@@ -458,8 +463,8 @@ public sealed partial class GameServer
 			.S8(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")));
 	}
 
-	// The user name of a hub account, null for a uid the hub does not know.
-	static string HubUserName(long uid)
+	// A field of a hub account, null for a uid the hub does not know.
+	static string HubAccount(long uid, string field)
 	{
 		string dir = Environment.GetEnvironmentVariable("HUB_STANDIN_DIR");
 		string path = Path.Combine(string.IsNullOrEmpty(dir) ? Path.Combine(Path.GetTempPath(), "hub-standin") : dir, "accounts.json");
@@ -468,9 +473,32 @@ public sealed partial class GameServer
 		foreach (JsonElement a in JsonDocument.Parse(File.ReadAllText(path)).RootElement.EnumerateArray())
 		{
 			if (a.GetProperty("uid").GetInt64() == uid)
-				return a.GetProperty("username").GetString();
+				return a.GetProperty(field).GetString();
 		}
 		return null;
+	}
+
+	// The ISO 3166-1 numeric code the server keeps for the hub's two-letter country code, 0 for
+	// none: five characters a country, the letters only ever found at its start.
+	const string Countries =
+		"AD020AE784AF004AG028AI660AL008AM051AN530AO024AQ010AR032AS016AT040AU036AW533AX248AZ031BA070BB052BD050" +
+		"BE056BF854BG100BH048BI108BJ204BL652BM060BN096BO068BR076BS044BT064BV074BW072BY112BZ084CA124CC166CD180" +
+		"CF140CG178CH756CI384CK184CL152CM120CN156CO170CR188CU192CV132CX162CY196CZ203DE276DJ262DK208DM212DO214" +
+		"DZ012EC218EE233EG818EH732ER232ES724ET231FI246FJ242FK238FM583FO234FR250GA266GB826GD308GE268GF254GG831" +
+		"GH288GI292GL304GM270GN324GP312GQ226GR300GS239GT320GU316GW624GY328HK344HM334HN340HR191HT332HU348ID360" +
+		"IE372IL376IM833IN356IO086IQ368IR364IS352IT380JE832JM388JO400JP392KE404KG417KH116KI296KM174KN659KP408" +
+		"KR410KW414KY136KZ398LA418LB422LC662LI438LK144LR430LS426LT440LU442LV428LY434MA504MC492MD498ME499MF663" +
+		"MG450MH584MK807ML466MM104MN496MO446MP580MQ474MR478MS500MT470MU480MV462MW454MX484MY458MZ508NA516NC540" +
+		"NE562NF574NG566NI558NL528NO578NP524NR520NU570NZ554OM512PA591PE604PF258PG598PH608PK586PL616PM666PN612" +
+		"PR630PS275PT620PW585PY600QA634RE638RO642RS688RU643RW646SA682SB090SC690SD729SE752SG702SH654SI705SJ744" +
+		"SK703SL694SM674SN686SO706SR740ST678SV222SY760SZ748TC796TD148TF260TG768TH764TJ762TK772TL626TM795TN788" +
+		"TO776TR792TT780TV798TW158TZ834UA804UG800UM581US840UY858UZ860VA336VC670VE862VG092VI850VN704VU548WF876" +
+		"WS882YE887YT175ZA710ZM894ZW716";
+
+	static short CountryNumeric(string code)
+	{
+		int i = string.IsNullOrEmpty(code) ? -1 : Countries.IndexOf(code, StringComparison.Ordinal);
+		return i < 0 ? (short)0 : short.Parse(Countries.Substring(i + 2, 3));
 	}
 
 	// The offer wall's server credits coins for a hub uid; they wait for the user's MY_REWARD.
@@ -504,7 +532,9 @@ public sealed partial class GameServer
 			u.Day = DateTime.Today;
 			Array.Clear(u.MissionStatus, 0, 3);
 			u.MissionRewarded = false;
-			u.AdClicks = u.Battles = u.BattleBest = 0;
+			u.AdClicks = u.Battles = u.BattleBest = u.PlayedOn = 0;
+			u.BeatHigher = u.BeatForeign = false;
+			u.Met.Clear();
 		}
 		int week = (int)(DateTime.Today - new DateTime(2000, 1, 3)).TotalDays / 7;
 		if (u.Week != week)
@@ -541,7 +571,15 @@ public sealed partial class GameServer
 	}
 
 	//--------------------------------------------------------------------------------
-	static int MissionType(int k) { return ((int)(DateTime.Today - new DateTime(2000, 1, 1)).TotalDays + MissionOffsets[k]) % MissionTargets.Length; }
+	int[] _missions;
+	int MissionType(int k) { return _missions != null ? _missions[k] : ((int)(DateTime.Today - new DateTime(2000, 1, 1)).TotalDays + MissionOffsets[k]) % MissionTargets.Length; }
+
+	// The operator's choice of today's three missions (eBattleMissionType values).
+	public void SetMissions(int first, int second, int third)
+	{
+		lock (_gate)
+			_missions = new[] { first, second, third };
+	}
 	static int MissionId(int k) { return int.Parse(DateTime.Today.ToString("yyyyMMdd")) * 10 + k; }
 
 	// [u8 n][(i32 id, i32 progress)...] -> [u8 n][(i32 id, u8 1 newly done)...][u8 m][(u8 0 coin,
@@ -576,11 +614,11 @@ public sealed partial class GameServer
 	// for today's missions that the server counts itself.
 	Pk BattleMissions(User u)
 	{
-		List<int> ks = Enumerable.Range(0, 3).Where(k => MissionType(k) == ReachScore || MissionType(k) == PlayCountinue).ToList();
+		List<int> ks = Enumerable.Range(0, 3).Where(k => ServerProgress(u, MissionType(k)) >= 0).ToList();
 		Pk p = new Pk().U8(ks.Count);
 		foreach (int k in ks)
 		{
-			int progress = MissionType(k) == ReachScore ? u.BattleBest : u.Battles;
+			int progress = ServerProgress(u, MissionType(k));
 			int status = u.MissionStatus[k];
 			if (status == 0 && progress >= MissionTargets[MissionType(k)])
 			{
@@ -590,6 +628,35 @@ public sealed partial class GameServer
 			p.U8(k).I32(MissionId(k)).I32(progress).U8(status);
 		}
 		return p;
+	}
+
+	// The progress of a mission type the server counts, -1 for one the game counts itself.
+	static int ServerProgress(User u, int type)
+	{
+		switch (type)
+		{
+		case ReachScore: return u.BattleBest;
+		case PlayCountinue: return u.Battles;
+		case ConsecutiveGames: return u.WinStreak;
+		case ConsecutiveDefeats: return u.PlayedOn;
+		case GradeHigher: return u.BeatHigher ? 1 : 0;
+		case AnotherCountry: return u.BeatForeign ? 1 : 0;
+		case SameEnemy: return u.Met.Count == 0 ? 0 : u.Met.Values.Max();
+		default: return -1;
+		}
+	}
+
+	// What a battle of u against o counts for the missions, before either's result is applied.
+	static void CountBattle(User u, User o, bool won)
+	{
+		u.PlayedOn = Math.Max(u.PlayedOn, u.LoseStreak);
+		u.WinStreak = won ? u.WinStreak + 1 : 0;
+		u.LoseStreak = won ? 0 : u.LoseStreak + 1;
+		u.BeatHigher |= won && o.Grade > u.Grade;
+		u.BeatForeign |= won && o.Country != u.Country;
+		int met;
+		u.Met.TryGetValue(o.Uid, out met);
+		u.Met[o.Uid] = met + 1;
 	}
 
 	// Daily reward: five days in a row, restarting after day five or a missed day.
@@ -840,6 +907,11 @@ public sealed partial class GameServer
 	void Finish(Room r, Session loser)
 	{
 		r.Playing = false;
+		if (r.Members.Count == 2)
+		{
+			CountBattle(r.Members[0].User, r.Members[1].User, r.Members[0] != loser);
+			CountBattle(r.Members[1].User, r.Members[0].User, r.Members[1] != loser);
+		}
 		List<int[]> before = new List<int[]>();
 		foreach (Session m in r.Members)
 		{

@@ -68,7 +68,11 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray())
+			{
+				foreach (Component c in go.components)
+					c.destroyed = true;
 				go.destroyed = true;
+			}
 			objects.Clear();
 			pendingDestroys.Clear();
 			Time.frameCount = 0;

@@ -166,7 +166,8 @@ namespace UnityEngine
 		Default
 	}
 
-	// The Host answers the open keyboard (Current) with Submit(text), as the user typing and pressing Done.
+	// The Host answers the open keyboard (Current) with Submit(text), as the user typing and pressing Done;
+	// as in Unity, it stays active until the script closes it (PopupAddFriend reads done while active).
 	public class TouchScreenKeyboard
 	{
 		public static bool autorotateToPortrait { get; set; }
@@ -188,7 +189,6 @@ namespace UnityEngine
 		{
 			this.text = text;
 			done = true;
-			active = false;
 		}
 	}
 

@@ -1,0 +1,88 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class FriendJobsTests
+{
+	// Two hub members on one device: player2 plays once, then player1 logs in. In the single wait
+	// room player1 searches the hub's users for a friend (an unknown name is refused, player2 is
+	// added), sorts the list and opens the friend's info with its two tabs; in the network wait
+	// room the list sorts by grade and the friend is deleted from the info.
+	[Fact]
+	public void FriendsFromTheHubInBothWaitRooms()
+	{
+		if (FreshDevice.Isolate(this))
+			return;
+		using (FreshDevice device = new FreshDevice())
+		{
+			const string single = "Scene/GameSingleWaitRoom(Clone)/", net = "Scene/GameNetWaitRoom(Clone)/", info = "PopupScene/FriendInfo(Clone)/";
+			device.LogIn("player2", "pass2");
+			device.Play("tap PopupScene/DailyReward(Clone)/Okay");
+			device.Until(() => !PopupSceneManager.bPopupSceneOn);
+			device.Play("key Escape");
+			device.Until(() => GameObject.Find("Scene/Title(Clone)") != null);
+			device.Play("frames 5", "tap Scene/Title(Clone)/Game", "type player1", "type pass1");
+			device.Until(() => FreshDevice.PopupScene == PopupSceneType.DailyReward);
+			device.Play("tap PopupScene/DailyReward(Clone)/Okay");
+			device.Until(() => !PopupSceneManager.bPopupSceneOn);
+
+			device.Play("tap Scene/MainMenu(Clone)/Single Play");
+			device.Until(() => GameObject.Find(single + "Add Friend") != null);
+			Assert.Equal(new[] { "player1" }, Document.friendList.list.Cast<CFriend>().Select(f => f.nickName));
+			device.Play("tap " + single + "Add Friend");
+			device.Until(() => FreshDevice.PopupScene == PopupSceneType.AddFriend);
+			Assert.Equal(new[] { "player2" }, Document.hubFriendList.hubList.Cast<CHubFriend>().Select(f => f.name));
+			device.Play("tap PopupScene/AddFriend(Clone)/TextBox", "type nobody");
+			device.Answer(CPopupInfo.Index.CannotFindFriend);
+			device.Play("tap PopupScene/AddFriend(Clone)/TextBox", "type player2");
+			device.Answer(CPopupInfo.Index.SuccessAddFriend);
+			device.Play("key Escape");
+			device.Until(() => !PopupSceneManager.bPopupSceneOn);
+			device.Until(() => Document.friendList.count == 2);
+
+			device.Play("tap " + single + "FriendListSortWeekly");
+			Assert.Equal(CFriendList.eComparerType.SingleWeeklyScore, Document.friendList.currentComparer);
+			device.Play("tap " + single + "FriendListSort");
+			Assert.Equal(CFriendList.eComparerType.SingleScore, Document.friendList.currentComparer);
+			device.Play("tap " + single + "FriendList/BG" + Row("player2"));
+			device.Until(() => FreshDevice.PopupScene == PopupSceneType.FriendInfo);
+			Assert.NotNull(GameObject.Find(info + "Score"));
+			Assert.Null(GameObject.Find(info + "Point"));
+			device.Play("tap " + info + "TapBattle");
+			Assert.NotNull(GameObject.Find(info + "Point"));
+			Assert.Null(GameObject.Find(info + "Score"));
+			device.Play("tap " + info + "Back");
+			device.Until(() => !PopupSceneManager.bPopupSceneOn);
+
+			device.Play("key Escape");
+			device.Until(() => GameObject.Find("Scene/MainMenu(Clone)") != null);
+			device.Play("tap Scene/MainMenu(Clone)/Network Play");
+			device.Until(() => FreshDevice.PopupScene == PopupSceneType.ChannelSelect);
+			device.Play("tap PopupScene/ChannelSelect(Clone)/channel1");
+			device.Until(() => FreshDevice.PopupScene == PopupSceneType.Tutorial);
+			device.Play("tap PopupScene/Tutorial(Clone)/AniRoot/Button");
+			device.Until(() => !PopupSceneManager.bPopupSceneOn);
+			device.Play("tap " + net + "FriendListSortGrade");
+			Assert.Equal(CFriendList.eComparerType.Point, Document.friendList.currentComparer);
+			device.Play("tap " + net + "FriendList/BG" + Row("player2"));
+			device.Until(() => FreshDevice.PopupScene == PopupSceneType.FriendInfo);
+			Assert.NotNull(GameObject.Find(info + "Point"));
+			device.Play("tap " + info + "Delete");
+			device.Answer(CPopupInfo.Index.ConfirmDeleteFriend);
+			device.Answer(CPopupInfo.Index.ConfirmDeleteFriendSuccess);
+			device.Until(() => !PopupSceneManager.bPopupSceneOn);
+			Assert.Equal(new[] { "player1" }, Document.friendList.list.Cast<CFriend>().Select(f => f.nickName));
+			Assert.Empty(UnityEngine.Debug.Exceptions);
+		}
+	}
+
+	static int Row(string nickName)
+	{
+		for (int i = 0; i < Document.friendList.count; i++)
+		{
+			if (Document.friendList.GetByIndex(i).nickName == nickName)
+				return i;
+		}
+		return -1;
+	}
+}
