@@ -356,7 +356,8 @@ public sealed partial class GameServer
 					u.BattleFrom = null;
 				if (f.BattleFrom == u)
 					f.BattleFrom = null;
-				s.Send(type, new Pk().I32(f.Seq).S8(f.Nick));
+				// Both sides get _OTHER: the game reads it as the answer to its own cancel too.
+				s.Send(M.BATTLE_CANCEL_OTHER, new Pk().I32(f.Seq).S8(f.Nick));
 				if (f.Session != null)
 					f.Session.Send(M.BATTLE_CANCEL_OTHER, new Pk().I32(u.Seq).S8(u.Nick));
 			}

@@ -233,6 +233,9 @@ public class ShopJobsTests
 			device.Until(() => FreshDevice.PopupScene == PopupSceneType.ChannelSelect);
 			device.Play("tap PopupScene/ChannelSelect(Clone)/channel1");
 			device.Until(() => FreshDevice.PopupScene == PopupSceneType.Tutorial);
+			// The network tutorial has two pages.
+			device.Play("tap PopupScene/Tutorial(Clone)/AniRoot/Button");
+			device.Frames(30);
 			device.Play("tap PopupScene/Tutorial(Clone)/AniRoot/Button");
 			device.Until(() => !PopupSceneManager.bPopupSceneOn);
 			device.Play("tap Scene/GameNetWaitRoom(Clone)/SlotItem/Slot item BG");

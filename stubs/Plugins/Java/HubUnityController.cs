@@ -532,7 +532,10 @@ public class HubUnityController
 
 	static void SaveAccounts(List<HubAccount> accounts)
 	{
-		File.WriteAllText(AccountsPath(), JsonSerializer.Serialize(accounts, JSON_OPTIONS));
+		// Another client may read the file at any time: it sees the old or the new list, never half of one.
+		string tmp = AccountsPath() + "." + Environment.ProcessId + ".tmp";
+		File.WriteAllText(tmp, JsonSerializer.Serialize(accounts, JSON_OPTIONS));
+		File.Move(tmp, AccountsPath(), true);
 	}
 
 	static string DevicePath()
