@@ -29,7 +29,7 @@ public class HubJobsTests
 			GalrarexHub.GetCreateUserList(1);
 			Device.Frames(2);
 			Assert.Equal(new[] { "player2" }, Document.hubFriendList.list.Cast<CHubFriend>().Select(f => f.name));
-			Assert.Equal(PopupSceneType.AddFriend, PopupSceneManager.currentPSC);
+			Assert.True(Member.Showing(PopupSceneType.AddFriend));
 
 			JSONObject none = hub.Ask(o => DRATADEXHub.plugin.GetFriendList(o, "OnAnswer", 0, 0));
 			Assert.Equal(new[] { DRATADEXHub.RET_RESULT_FAILED, "HUB_ERR_MSG_ID_ZERO_COUNT" }, Fields(none, DRATADEXHub.RET_RESULT, DRATADEXHub.RET_MESSAGE_ID));

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -13,9 +14,9 @@ public class InfoJobsTests
 {
 	const string Info = "Scene/InfoMenu(Clone)", Rank = "PopupScene/Rank(Clone)";
 
-	// The local tab lists the device's own games (none at first: placeholders); the single and
-	// battle tabs ask the server for the friends (here just the member), the member's country
-	// (KR) and everyone (player2, from the US, has played on this server too).
+	// The local tab lists the device's own games (none at first: placeholders; then the game just
+	// played); the single and battle tabs ask the server for the friends (just the member here),
+	// everyone (player2, from the US, has played on this server too) and the member's country (KR).
 	[Fact]
 	public void RankingShowsLocalRecordsAndTheServersRanks()
 	{
@@ -37,18 +38,19 @@ public class InfoJobsTests
 				Assert.Equal(new[] { "0", "1", today.Year + "." + today.Month + "." + today.Day }, Texts("MyScore", "MyLevel", "MyDate"));
 
 				Device.Tap(Rank + "/SingleTap");
-				Member.Until(() => !Member.Loading);
-				Assert.Equal(new[] { "player1", "player1\n" }, Texts("MyNickname", "Nickname"));
-				Device.Tap(Rank + "/Country");
-				Member.Until(() => !Member.Loading);
-				Assert.Equal("player1\n", Texts("Nickname")[0]);
+				Member.Until(() => Texts("Nickname")[0] == "player1\n");
+				Assert.Equal(new[] { "player1", "0\n", "1\n" }, Texts("MyNickname", "Score", "Level"));
 				Device.Tap(Rank + "/Global");
-				Member.Until(() => !Member.Loading);
-				Assert.Equal("player2\nplayer1\n", Texts("Nickname")[0]);
+				Member.Until(() => Texts("Nickname")[0] == "player2\nplayer1\n");
+				Device.Tap(Rank + "/Country");
+				Member.Until(() => Texts("Nickname")[0] == "player1\n");
 
 				Device.Tap(Rank + "/BattleTap");
-				Member.Until(() => !Member.Loading);
-				Assert.Equal(new[] { "player2\nplayer1\n", "0\n0\n" }, Texts("Nickname", "Point"));
+				Member.Until(() => Texts("Point")[0] == "0\n");
+				Assert.Equal("player1\n", Texts("Nickname")[0]);
+				Device.Tap(Rank + "/Global");
+				Member.Until(() => Texts("Nickname")[0] == "player2\nplayer1\n");
+				Assert.Equal("0\n0\n", Texts("Point")[0]);
 			}
 		}
 	}
@@ -61,7 +63,7 @@ public class InfoJobsTests
 		using (new Member(null, null))
 		{
 			OpenInfo();
-			Device.Tap(Info + "/Rank");
+			Member.TapUntil(Info + "/Rank", () => CPopupController.popupOn);
 			Assert.Equal(CPopupInfo.Index.GuestRankingpage, CPopupController.GetCurrentPopup().index);
 			Device.Tap("Popup/Button2");
 			Device.Frames(30);
@@ -189,7 +191,7 @@ public class InfoJobsTests
 			Device.Frames(30);
 			Device.Tap("UI/MyInfo/Box");
 			Device.Frames(30);
-			Assert.Equal(PopupSceneType.MissionPopup, PopupSceneManager.currentPSC);
+			Assert.True(Member.Showing(PopupSceneType.MissionPopup));
 			Assert.Equal("Score 1,000\nScore 1,000 points in one game. ", Text("PopupScene/MissionPopup(Clone)/AniRoot/Text"));
 			Device.Tap("PopupScene/MissionPopup(Clone)/AniRoot/Button");
 			Member.Until(() => !PopupSceneManager.bPopupSceneOn);
@@ -210,14 +212,14 @@ public class InfoJobsTests
 			CGame.SetComboZero();
 			for (int i = 0; i < 300 && !missions.GetCurrentMission().bComplete; i++)
 				CGame.ComputeScore(3, 0, Vector3.zero);
-			Assert.Equal(PopupSceneType.MissionCompletePopup, PopupSceneManager.currentPSC);
+			Assert.True(Member.Showing(PopupSceneType.MissionCompletePopup));
 			Assert.Equal(0, missions.nCurrentMission);
 			Member.Until(() => !PopupSceneManager.bPopupSceneOn);
 			Assert.Equal(CGame.GameState.Play, CGame.gameState);
 
 			Member.EndSingleGame();
 			Member.Until(() => PopupSceneManager.bPopupSceneOn);
-			Assert.Equal(PopupSceneType.MissionPopup, PopupSceneManager.currentPSC);
+			Assert.True(Member.Showing(PopupSceneType.MissionPopup));
 			Assert.StartsWith("Score 1,000\n", Text("PopupScene/MissionPopup(Clone)/AniRoot/Text"));
 			Assert.True(GameObject.Find("PopupScene/MissionPopup(Clone)/MissionCompleteBG").active);
 			Device.Tap("PopupScene/MissionPopup(Clone)/AniRoot/Button");
@@ -245,9 +247,7 @@ public class InfoJobsTests
 			{
 				CBattleMissionList missions = Document.battleMission;
 				Assert.Equal(today, missions.todayList.Cast<CBattleMission>().Select(m => m.eMissionType));
-				Device.Frames(30);
-				Device.Tap("Scene/MainMenu(Clone)/BattleMission");
-				Member.Until(() => PopupSceneManager.currentPSC == PopupSceneType.BattleMission);
+				Member.TapUntil("Scene/MainMenu(Clone)/BattleMission", () => Member.Showing(PopupSceneType.BattleMission));
 				Assert.Equal(new[] { "Win a battle without slot items. ", "Beat a player from another country. ", "Make a 5 combo in a battle. " },
 					Array.ConvertAll(new[] { 0, 1, 2 }, i => Text("PopupScene/BattleMission(Clone)/Description" + i)));
 				Member.Back();
@@ -262,7 +262,7 @@ public class InfoJobsTests
 				Assert.Equal(3, missions.remainMissionCount);
 
 				player2.Lose();
-				Member.Until(() => PopupSceneManager.currentPSC == PopupSceneType.BattleMissionComplete);
+				Member.Until(() => Member.Showing(PopupSceneType.BattleMissionComplete));
 				Assert.Equal(0, missions.remainMissionCount);
 				Assert.Equal(eRewardType.Coin, missions.reward.type);
 				Assert.Equal(500, missions.reward.missionReward);
@@ -276,23 +276,22 @@ public class InfoJobsTests
 		return GameObject.Find(path).GetComponent<TextMesh>().text;
 	}
 
+	// The texts of the rank popup's text objects, null for one not shown.
 	static string[] Texts(params string[] names)
 	{
-		return Array.ConvertAll(names, n => GameObject.Find(Rank + "/" + n).GetComponent<TextMesh>().text);
+		return Array.ConvertAll(names, n => GameObject.Find(Rank + "/" + n) == null ? null : Text(Rank + "/" + n));
 	}
 
 	static void OpenInfo()
 	{
-		Device.Frames(30);
-		Device.Tap("Scene/MainMenu(Clone)/Info");
-		Member.Until(() => GameObject.Find(Info + "/Rank") != null);
+		Member.Until(() => GameObject.Find("Scene/MainMenu(Clone)/Info") != null);
+		Member.TapUntil("Scene/MainMenu(Clone)/Info", () => GameObject.Find(Info + "/Rank") != null);
 	}
 
 	static void OpenRank()
 	{
 		OpenInfo();
-		Device.Tap(Info + "/Rank");
-		Member.Until(() => PopupSceneManager.currentPSC == PopupSceneType.Rank && !Member.Loading);
+		Member.TapUntil(Info + "/Rank", () => Member.Showing(PopupSceneType.Rank) && !Member.Loading);
 	}
 }
 
@@ -325,7 +324,8 @@ sealed class Member : IDisposable
 	public Member(string user, string password)
 	{
 		device = new Device();
-		// The game's static state outlives the boot of an earlier test in this process.
+		// The game's static state outlives the boot of an earlier test in this process: the scene
+		// it left is the one this boot starts on.
 		SceneManager.SetScene(SceneType.Title);
 		Device.Frames(2);
 		// A fresh device: no records yet, and the tutorial of its first play done.
@@ -334,7 +334,7 @@ sealed class Member : IDisposable
 		if (user == null)
 		{
 			Device.Tap("Scene/Title(Clone)/Guest");
-			Until(() => PopupSceneManager.currentPSC == PopupSceneType.TitlePopup);
+			Until(() => Showing(PopupSceneType.TitlePopup));
 			Device.Tap("PopupScene/TitlePopup(Clone)/AniRoot/Button3");
 		}
 		else
@@ -347,7 +347,7 @@ sealed class Member : IDisposable
 		Until(() => SceneManager.currentSC == SceneType.MainMenu);
 		if (Document.recvDailyReward > 0)
 		{
-			Until(() => PopupSceneManager.bPopupSceneOn && PopupSceneManager.currentPSC == PopupSceneType.DailyReward);
+			Until(() => Showing(PopupSceneType.DailyReward));
 			Device.Tap("PopupScene/DailyReward(Clone)/Okay");
 			Until(() => !PopupSceneManager.bPopupSceneOn);
 		}
@@ -357,6 +357,11 @@ sealed class Member : IDisposable
 	{
 		CNetworkController.Disconnect();
 		device.Dispose();
+	}
+
+	public static bool Showing(PopupSceneType popup)
+	{
+		return PopupSceneManager.bPopupSceneOn && PopupSceneManager.currentPSC == popup;
 	}
 
 	public static bool Loading
@@ -373,7 +378,23 @@ sealed class Member : IDisposable
 			Device.Frames(1);
 		}
 		Assert.True(condition(), "stuck at " + SceneManager.currentSC + ", popup scene " + (PopupSceneManager.bPopupSceneOn ? PopupSceneManager.currentPSC.ToString() : "none")
-			+ " uid " + Document.currentHubUID + " " + Document.myNickName + " daily " + Document.recvDailyReward + ", popup " + (CPopupController.popupOn ? CPopupController.GetCurrentPopup().index.ToString() : "none"));
+			+ ", popup " + (CPopupController.popupOn ? CPopupController.GetCurrentPopup().index.ToString() : "none"));
+	}
+
+	// Taps the object until the condition holds, as a player taps again on a screen that is not
+	// taking taps yet (one that has just opened, or is still busy with the server).
+	public static void TapUntil(string path, Func<bool> condition)
+	{
+		for (int i = 0; i < 10 && !condition(); i++)
+		{
+			Device.Tap(path);
+			for (int j = 0; j < 30 && !condition(); j++)
+			{
+				Thread.Sleep(2);
+				Device.Frames(1);
+			}
+		}
+		Until(condition);
 	}
 
 	// Until the game scene's board is up and play has begun (the state of an earlier game in this
@@ -393,9 +414,7 @@ sealed class Member : IDisposable
 	// From the main menu through the wait room's Play into a single game.
 	public static void StartSingleGame()
 	{
-		Device.Frames(30);
-		Device.Tap("Scene/MainMenu(Clone)/Single Play");
-		Until(() => GameObject.Find("Scene/GameSingleWaitRoom(Clone)/Play") != null);
+		TapUntil("Scene/MainMenu(Clone)/Single Play", () => GameObject.Find("Scene/GameSingleWaitRoom(Clone)/Play") != null);
 		Device.Tap("Scene/GameSingleWaitRoom(Clone)/Play");
 		UntilPlay();
 	}
@@ -415,13 +434,11 @@ sealed class Member : IDisposable
 	// the ready room into a network game with the opponent, who waits ready in the same channel.
 	public static void StartNetworkGame(Opponent opponent)
 	{
-		Device.Frames(30);
-		Device.Tap("Scene/MainMenu(Clone)/Network Play");
-		Until(() => PopupSceneManager.currentPSC == PopupSceneType.ChannelSelect);
+		TapUntil("Scene/MainMenu(Clone)/Network Play", () => Showing(PopupSceneType.ChannelSelect));
 		Device.Tap("PopupScene/ChannelSelect(Clone)/channel1");
 		Until(() => SceneManager.currentSC == SceneType.GameNetWaitRoom);
 		Device.Frames(30);
-		while (PopupSceneManager.bPopupSceneOn && PopupSceneManager.currentPSC == PopupSceneType.Tutorial)
+		while (Showing(PopupSceneType.Tutorial))
 		{
 			Device.Tap("PopupScene/Tutorial(Clone)/AniRoot/Button");
 			Device.Frames(20);
@@ -452,8 +469,8 @@ sealed class Member : IDisposable
 // of a channel, is ready, and loses when told (its board full).
 sealed class Opponent : IDisposable
 {
-	readonly System.Net.Sockets.TcpClient client = new System.Net.Sockets.TcpClient();
-	readonly System.Net.Sockets.NetworkStream stream;
+	readonly TcpClient client = new TcpClient();
+	readonly NetworkStream stream;
 
 	public Opponent(GameServer server, long uid)
 	{
