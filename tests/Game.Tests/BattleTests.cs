@@ -13,19 +13,20 @@ using Xunit;
 
 // Two clients of one stand-in server play the README's two device scripts (Host/*.script) side by
 // side. The game keeps its state in statics, so each client loads the game, the engine and the Host
-// in a load context of its own. The two take turns a frame at a time, paced to a sixth of a frame's
-// time, as two devices started together would.
+// in a load context of its own. The two take turns a frame at a time, as two devices started
+// together, but at five milliseconds a frame where a device takes a thirtieth of a second.
 public class BattleTests
 {
 	// Both in the Beginner channel: one waits in its room, the other joins; the loser's board
-	// fills, both see the result, then one asks for a regame and the other leaves.
+	// fills, both see the result and go back to the room, then one asks for a regame and both leave.
 	[Fact]
 	public void NetworkBattleEndsInAWinAndALoss()
 	{
 		string[] a, b;
 		Play("battle-a.script", "battle-b.script", out a, out b);
-		Assert.Contains("scene GameNetResult", a);
-		Assert.Contains("scene GameNetResult", b);
+		string[] scenes = { "scene GameNetResult", "scene GameNetReadyRoom", "scene GameNetWaitRoom" };
+		Assert.Equal(scenes, a.SkipWhile(x => x != scenes[0]).Where(x => x.StartsWith("scene ")));
+		Assert.Equal(scenes, b.SkipWhile(x => x != scenes[0]).Where(x => x.StartsWith("scene ")));
 		Assert.Equal("won 1 lost 0, 0 exceptions", a.Last());
 		Assert.Equal("won 0 lost 1, 0 exceptions", b.Last());
 	}
