@@ -51,6 +51,7 @@ public sealed partial class GameServer
 	readonly List<User> _users = new List<User>();
 	readonly Dictionary<long, User> _byUid = new Dictionary<long, User>();
 	readonly Dictionary<long, string> _langByUid = new Dictionary<long, string>();
+	readonly Dictionary<long, List<int>> _creditsByUid = new Dictionary<long, List<int>>();	// offer wall coins for a uid not signed in yet
 	readonly List<Room> _rooms = new List<Room>();
 	readonly List<string[]> _notices = new List<string[]>();
 	// From the game's XML data: slot item id -> {price, quantity}; costume and character id -> coin
@@ -443,6 +444,9 @@ public sealed partial class GameServer
 			string lang;
 			if (_langByUid.TryGetValue(uid, out lang))
 				u.Lang = lang;
+			List<int> credits;
+			if (_creditsByUid.Remove(uid, out credits))
+				credits.ForEach(u.Rewards.Enqueue);
 			_users.Add(u);
 			_byUid[uid] = u;
 		}
@@ -502,14 +506,20 @@ public sealed partial class GameServer
 		return i < 0 ? (short)0 : short.Parse(Countries.Substring(i + 2, 3));
 	}
 
-	// The offer wall's server credits coins for a hub uid; they wait for the user's MY_REWARD.
+	// The offer wall's server credits coins for a hub uid; they wait for the user's MY_REWARD (from
+	// its first sign-in, for a uid the server has not seen yet).
 	public void CreditOffer(long uid, int coins)
 	{
 		lock (_gate)
 		{
 			User u;
+			List<int> credits;
 			if (_byUid.TryGetValue(uid, out u))
 				u.Rewards.Enqueue(coins);
+			else if (_creditsByUid.TryGetValue(uid, out credits))
+				credits.Add(coins);
+			else
+				_creditsByUid[uid] = new List<int> { coins };
 		}
 	}
 

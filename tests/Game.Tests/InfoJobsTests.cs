@@ -431,8 +431,9 @@ sealed class Member : IDisposable
 	}
 
 	// From the main menu through the channel select (channel 1), the wait room's quick match and
-	// the ready room into a network game with the opponent, who waits ready in the same channel.
-	public static void StartNetworkGame(Opponent opponent)
+	// the ready room into a network game with the opponent, who waits ready in the same channel;
+	// inWaitRoom runs in the wait room before the match.
+	public static void StartNetworkGame(Opponent opponent, Action inWaitRoom = null)
 	{
 		TapUntil("Scene/MainMenu(Clone)/Network Play", () => Showing(PopupSceneType.ChannelSelect));
 		Device.Tap("PopupScene/ChannelSelect(Clone)/channel1");
@@ -443,6 +444,8 @@ sealed class Member : IDisposable
 			Device.Tap("PopupScene/Tutorial(Clone)/AniRoot/Button");
 			Device.Frames(20);
 		}
+		if (inWaitRoom != null)
+			inWaitRoom();
 		opponent.Join(SaveData.myInfo.netGame.byChannel);
 		Device.Tap("Scene/GameNetWaitRoom(Clone)/Quick Match");
 		Until(() => SceneManager.currentSC == SceneType.GameNetReadyRoom);

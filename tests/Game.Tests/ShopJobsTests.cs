@@ -280,6 +280,43 @@ public class ShopJobsTests
 		}
 	}
 
+	// A network slot item bought and equipped in the wait room's shop: in a battle its gauge fills
+	// as blocks pop, and a tap on the full slot fires it and starts the gauge again.
+	[Fact]
+	public void NetworkSlotItemFillsAndFiresInABattle()
+	{
+		const string shop = "PopupScene/GameItemShop(Clone)/";
+		using (Servers servers = new Servers())
+		using (new Member("player1", "pass1"))
+		using (Opponent player2 = new Opponent(servers.game, 1000002))
+		{
+			Member.StartNetworkGame(player2, () =>
+			{
+				Member.TapUntil("Scene/GameNetWaitRoom(Clone)/SlotItem/Slot item BG", () => Member.Showing(PopupSceneType.Tutorial));
+				Member.TapUntil("PopupScene/Tutorial(Clone)/AniRoot/Button", () => Member.Showing(PopupSceneType.GameItemShop));
+				Device.Tap(shop + "slot item 1");
+				Device.Tap(shop + "Buy");
+				Member.Until(() => Document.myInvenSlotItem.list[129].remainCount == 5);
+				Device.Frames(10);
+				Device.Tap(shop + "slot item 1");
+				Member.TapUntil(shop + "Back", () => !PopupSceneManager.bPopupSceneOn);
+			});
+			CSlotItemInfo slot = Document.myGameSlotItem.list[CGameSlotItemList._NetStartIndex];
+			Assert.Equal(129, slot.id);
+			for (int i = 0; i < 100 && slot._status != eSlotItemStatus.Usable; i++)
+			{
+				CGame.ComputeScore(3, 0, Vector3.zero);
+				Device.Frames(1);
+			}
+			Assert.Equal(eSlotItemStatus.Usable, slot._status);
+			Device.Tap("Scene/GameArrange3(Clone)/UI/SlotItem1");
+			Assert.Equal(eSlotItemStatus.Unusable, slot._status);
+			Assert.Equal(0, slot._currentGauge);
+			Assert.Equal(4, slot.remainCount);
+			Assert.Empty(UnityEngine.Debug.Exceptions);
+		}
+	}
+
 	// A connect that gives a daily reward day opens the daily reward on MainMenu; OK sends
 	// DAILY_REWARD and the server hands out the day's item, after which the next login gives no
 	// day. The server's notice is marked new and shown from the notice button.
