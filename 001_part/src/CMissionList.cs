@@ -253,7 +253,7 @@ public class CMissionList
 			//«ˆ¿Á ∏ÿ√„
 			_nCurrentMission = Mathf.Min(_nCurrentMission+1, maxCount-1); 
 			//¥Ÿ¿Ω ∏ÿ√„
-			_nNextMission = Mathf.Min(_nCurrentMission+1, _nCurrentMission);
+			_nNextMission = Mathf.Min(_nCurrentMission+1, maxCount-1);
 			
 			return true;	
 		}		
@@ -285,7 +285,7 @@ public class CMissionList
 		_nCurrentMission = Mathf.Min(index, maxCount-1);												
 		_nPrevMission = Mathf.Max(0, _nCurrentMission-1);  		
 		//¥Ÿ¿Ω ∏ÿ√„
-		_nNextMission = Mathf.Min(_nCurrentMission+1, _nCurrentMission);
+		_nNextMission = Mathf.Min(_nCurrentMission+1, maxCount-1);
 			
 		//∞ËªÍ
 		if( _nCurrentMission <= 0 )

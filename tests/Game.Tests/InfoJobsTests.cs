@@ -227,6 +227,20 @@ public class InfoJobsTests
 			Assert.Equal(1, missions.nCurrentMission);
 			Assert.Equal(2, missions.nScoreMultiple);
 			Assert.Equal(1, SaveData.myInfo.singleGame.nCurrentMission);
+
+			// The next game does the second mission (a 3 combo): the server is told of the third.
+			Member.TapUntil("PopupScene/MissionPopup(Clone)/AniRoot/Button", () => !PopupSceneManager.bPopupSceneOn);
+			Device.Frames(150);
+			Member.TapUntil("Scene/GameSingleResultRoom(Clone)", () => SceneManager.currentSC == SceneType.GameSingleWaitRoom);
+			Member.TapUntil("Scene/GameSingleWaitRoom(Clone)/Play", () => SceneManager.currentSC == SceneType.Game && CGame.gameState == CGame.GameState.Play);
+			CGame.SetComboZero();
+			for (int i = 0; i < 10 && !missions.GetCurrentMission().bComplete; i++)
+				CGame.ComputeScore(3, 0, Vector3.zero);
+			Member.Until(() => !PopupSceneManager.bPopupSceneOn);
+			Member.EndSingleGame();
+			Member.Until(() => PopupSceneManager.bPopupSceneOn);
+			Assert.Equal(2, missions.nCurrentMission);
+			Assert.Equal(2, SaveData.myInfo.singleGame.nCurrentMission);
 		}
 	}
 
