@@ -176,7 +176,7 @@ public class SingleGameJobsTests
 		return GameObject.Find(Game).GetComponent<Arrange3>();
 	}
 
-	// A lane's last normal block onto another lane: the first of the fewest such moves (at most
+	// A lane's last normal block or good item onto another lane: the first of the fewest such moves (at most
 	// three) that end with one onto two blocks of its colour, else any, tried from lane `turn` on.
 	static int[] Move(CBoard board, int turn)
 	{
@@ -185,7 +185,7 @@ public class SingleGameJobsTests
 		{
 			lanes[lane] = new List<int>();
 			for (int col = 0; col < Lane(board, lane); col++)
-				lanes[lane].Add(board.IsNormalBlock(col, lane) ? board.GetBlockIndex(col, lane) : -1 - col);
+				lanes[lane].Add(board.IsNormalBlock(col, lane) ? board.GetBlockIndex(col, lane) : board.IsGoodItemBlock(col, lane) ? 100 + lane * 10 + col : -1 - col);
 		}
 		for (int depth = 1; depth <= 3; depth++)
 			for (int from = 0; from < board.Row; from++)
