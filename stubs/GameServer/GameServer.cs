@@ -5,7 +5,8 @@
 // [u8 type][i32 big-endian payload length][payload]; payload integers are big-endian.
 // The game protocol itself is in Protocol.cs.
 //
-// Command line: GameServer [--tcp PORT] [--http PORT] [--data DIR] [--notice "TITLE|BODY"]... [--log]
+// Command line: GameServer [--tcp PORT] [--http PORT] [--data DIR] [--notice "TITLE|BODY"]... [--missions A,B,C] [--log]
+// (--missions: today's three battle missions, as eBattleMissionType numbers, instead of the day's pick)
 // The game reaches the redirect service through the standard proxy setting of .NET's HTTP stack:
 // run it with http_proxy=http://127.0.0.1:HTTPPORT (ServerRedirection's URL stays as written).
 // DIR is the game's Resources/XML folder, read for the prices of slot items, costumes and
@@ -256,6 +257,7 @@ public sealed partial class GameServer : IDisposable
 		string data = null;
 		List<string> notices = new List<string>();
 		bool log = false;
+		int[] missions = null;
 		for (int i = 0; i < args.Length; i++)
 		{
 			switch (args[i])
@@ -265,8 +267,9 @@ public sealed partial class GameServer : IDisposable
 			case "--data": data = args[++i]; break;
 			case "--notice": notices.Add(args[++i]); break;
 			case "--log": log = true; break;
+			case "--missions": missions = Array.ConvertAll(args[++i].Split(','), int.Parse); break;
 			default:
-				Console.Error.WriteLine("usage: GameServer [--tcp PORT] [--http PORT] [--data DIR] [--notice \"TITLE|BODY\"]... [--log]");
+				Console.Error.WriteLine("usage: GameServer [--tcp PORT] [--http PORT] [--data DIR] [--notice \"TITLE|BODY\"]... [--missions A,B,C] [--log]");
 				return 2;
 			}
 		}
@@ -274,6 +277,8 @@ public sealed partial class GameServer : IDisposable
 		{
 			foreach (string n in notices)
 				server.AddNotice(n.Split('|')[0], n.Substring(n.IndexOf('|') + 1));
+			if (missions != null)
+				server.SetMissions(missions[0], missions[1], missions[2]);
 			if (log)
 				server._log = Console.Out;
 			Console.WriteLine("GameServer: game TCP 127.0.0.1:" + server.TcpPort + ", redirect HTTP 127.0.0.1:" + server.HttpPort

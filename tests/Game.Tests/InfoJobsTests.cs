@@ -493,7 +493,7 @@ sealed class Opponent : IDisposable
 	{
 		client.Connect(IPAddress.Loopback, server.TcpPort);
 		stream = client.GetStream();
-		new Thread(() => { try { stream.CopyTo(Stream.Null); } catch (IOException) { } }) { IsBackground = true }.Start();
+		new Thread(() => { try { stream.CopyTo(Stream.Null); } catch (IOException) { } catch (ObjectDisposedException) { } }) { IsBackground = true }.Start();
 		// CONNECT_GLOBAL with no app id: the hub uid at byte 166.
 		byte[] login = new byte[222];
 		for (int i = 0; i < 8; i++)
