@@ -176,8 +176,9 @@ public class SingleGameJobsTests
 		return GameObject.Find(Game).GetComponent<Arrange3>();
 	}
 
-	// A lane's last normal block or good item onto another lane: the first of the fewest such moves (at most
-	// three) that end with one onto two blocks of its colour, else any, tried from lane `turn` on.
+	// A lane's last normal block or good item onto another lane: the first of the fewest such moves
+	// that end with one onto two blocks of its colour (breadth first, lines to come aside), else
+	// any, tried from lane `turn` on.
 	static int[] Move(CBoard board, int turn)
 	{
 		List<int>[] lanes = new List<int>[board.Row];
@@ -187,38 +188,41 @@ public class SingleGameJobsTests
 			for (int col = 0; col < Lane(board, lane); col++)
 				lanes[lane].Add(board.IsNormalBlock(col, lane) ? board.GetBlockIndex(col, lane) : board.IsGoodItemBlock(col, lane) ? 100 + lane * 10 + col : -1 - col);
 		}
-		for (int depth = 1; depth <= 3; depth++)
+		HashSet<string> seen = new HashSet<string>();
+		Queue<KeyValuePair<List<int>[], int[]>> queue = new Queue<KeyValuePair<List<int>[], int[]>>();
+		queue.Enqueue(new KeyValuePair<List<int>[], int[]>(lanes, null));
+		while (queue.Count > 0 && seen.Count < 20000)
+		{
+			KeyValuePair<List<int>[], int[]> at = queue.Dequeue();
 			for (int from = 0; from < board.Row; from++)
 				for (int to = 0; to < board.Row; to++)
-					if (Ends(lanes, from, to, depth, board.Col))
-						return new int[] { from, to };
+				{
+					if (!CanMove(at.Key, from, to, board.Col))
+						continue;
+					int[] first = at.Value ?? new int[] { from, to };
+					List<int>[] next = System.Array.ConvertAll(at.Key, l => new List<int>(l));
+					next[to].Add(next[from][next[from].Count - 1]);
+					next[from].RemoveAt(next[from].Count - 1);
+					int n = next[to].Count;
+					if (n >= 3 && next[to][n - 1] == next[to][n - 2] && next[to][n - 1] == next[to][n - 3])
+						return first;
+					if (seen.Add(string.Join("|", System.Array.ConvertAll(next, l => string.Join(",", l)))))
+						queue.Enqueue(new KeyValuePair<List<int>[], int[]>(next, first));
+				}
+		}
 		for (int i = 0; i < 6; i++)
 		{
 			int from = (turn + i / 2) % 3, to = (from + 1 + i % 2) % 3;
-			if (Ends(lanes, from, to, 0, board.Col))
+			if (CanMove(lanes, from, to, board.Col))
 				return new int[] { from, to };
 		}
 		return null;
 	}
 
-	// Whether the move can be made (depth 0) or leads to a run within depth moves.
-	static bool Ends(List<int>[] lanes, int from, int to, int depth, int cols)
+	static bool CanMove(List<int>[] lanes, int from, int to, int cols)
 	{
-		int last = lanes[from].Count - 1, n = lanes[to].Count;
-		if (from == to || last < 0 || lanes[from][last] < 0 || n == cols)
-			return false;
-		int block = lanes[from][last];
-		if (depth == 0 || n >= 2 && block == lanes[to][n - 1] && block == lanes[to][n - 2])
-			return true;
-		bool ends = false;
-		lanes[from].RemoveAt(last);
-		lanes[to].Add(block);
-		for (int a = 0; a < lanes.Length && depth > 1 && !ends; a++)
-			for (int b = 0; b < lanes.Length && !ends; b++)
-				ends = Ends(lanes, a, b, depth - 1, cols);
-		lanes[to].RemoveAt(n);
-		lanes[from].Add(block);
-		return ends;
+		int last = lanes[from].Count - 1;
+		return from != to && last >= 0 && lanes[from][last] >= 0 && lanes[to].Count < cols;
 	}
 
 	// The blocks of a lane, counted from column 0.
