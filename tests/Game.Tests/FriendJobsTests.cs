@@ -16,9 +16,7 @@ public class FriendJobsTests
 		using (FreshDevice device = new FreshDevice())
 		{
 			const string single = "Scene/GameSingleWaitRoom(Clone)/", net = "Scene/GameNetWaitRoom(Clone)/", info = "PopupScene/FriendInfo(Clone)/";
-			device.LogIn("player2", "pass2");
-			device.Play("tap PopupScene/DailyReward(Clone)/Okay");
-			device.Until(() => !PopupSceneManager.bPopupSceneOn);
+			device.LogInAndTakeDailyReward("player2", "pass2");
 			device.Play("key Escape");
 			device.Until(() => GameObject.Find("Scene/Title(Clone)") != null);
 			device.Play("frames 5", "tap Scene/Title(Clone)/Game", "type player1", "type pass1");

@@ -123,6 +123,14 @@ sealed class FreshDevice : IDisposable
 			"frames 40", character, "frames 30", character, "frames 30", character, "frames 40", next, "frames 40", next);
 		Until(() => GameObject.Find("Scene/MainMenu(Clone)") != null);
 	}
+
+	// LogIn, then the day's reward that MainMenu opens with taken.
+	public void LogInAndTakeDailyReward(string user, string password)
+	{
+		LogIn(user, password);
+		Play("tap PopupScene/DailyReward(Clone)/Okay");
+		Until(() => !PopupSceneManager.bPopupSceneOn);
+	}
 }
 
 public class ShopJobsTests
@@ -137,9 +145,7 @@ public class ShopJobsTests
 			return;
 		using (FreshDevice device = new FreshDevice())
 		{
-			device.LogIn("player1", "pass1");
-			device.Play("tap PopupScene/DailyReward(Clone)/Okay");
-			device.Until(() => !PopupSceneManager.bPopupSceneOn);
+			device.LogInAndTakeDailyReward("player1", "pass1");
 			device.Play("tap Scene/MainMenu(Clone)/CoinShop");
 			device.Until(() => FreshDevice.PopupScene == PopupSceneType.CoinShop);
 			Assert.Equal(new[] { 8000, 25000, 44000, 95000, 320000, 600000 }, Document.infoCoinShopProduct.Select(p => p.nFinalCoin));
@@ -171,9 +177,7 @@ public class ShopJobsTests
 		using (FreshDevice device = new FreshDevice())
 		{
 			const string shop = "Scene/CostumeItemShop(Clone)", thema = shop + "/CostumeThema";
-			device.LogIn("player1", "pass1");
-			device.Play("tap PopupScene/DailyReward(Clone)/Okay");
-			device.Until(() => !PopupSceneManager.bPopupSceneOn);
+			device.LogInAndTakeDailyReward("player1", "pass1");
 			device.Play("tap Scene/MainMenu(Clone)/Costume");
 			device.Until(() => GameObject.Find(shop + "/CostumeMain/Thema 0") != null);
 			device.Play("tap " + shop + "/CostumeMain/Thema 0");
@@ -226,9 +230,7 @@ public class ShopJobsTests
 		using (FreshDevice device = new FreshDevice())
 		{
 			const string shop = "PopupScene/GameItemShop(Clone)/";
-			device.LogIn("player1", "pass1");
-			device.Play("tap PopupScene/DailyReward(Clone)/Okay");
-			device.Until(() => !PopupSceneManager.bPopupSceneOn);
+			device.LogInAndTakeDailyReward("player1", "pass1");
 			device.Play("tap Scene/MainMenu(Clone)/Network Play");
 			device.Until(() => FreshDevice.PopupScene == PopupSceneType.ChannelSelect);
 			device.Play("tap PopupScene/ChannelSelect(Clone)/channel1");
@@ -367,9 +369,7 @@ public class ShopJobsTests
 			return;
 		using (FreshDevice device = new FreshDevice())
 		{
-			device.LogIn("player1", "pass1");
-			device.Play("tap PopupScene/DailyReward(Clone)/Okay");
-			device.Until(() => !PopupSceneManager.bPopupSceneOn);
+			device.LogInAndTakeDailyReward("player1", "pass1");
 			for (int click = 1; click <= 10; click++)
 			{
 				PopupSceneManager.OnPopupScene(PopupSceneType.Ad);
