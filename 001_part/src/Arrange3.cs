@@ -893,10 +893,10 @@ public class Arrange3 : MonoBehaviour
 		
 		// Caps the lines added so they do not run past the board's end. Example with Col 13:
 		// highest 11 plus 2 lines gives 13, which is not over 13, so 2 lines are added. Highest 12
-		// plus 2 lines gives 14 - 13 - 1 = 0 lines.
+		// plus 2 lines gives 14, which is over 13, so 13 - 12 = 1 line.
 		if((nHighestCol + line) > m_CBoard.Col)
 		{
-			nNumberOfNormal = ((nHighestCol + line) - m_CBoard.Col)- 1;
+			nNumberOfNormal = m_CBoard.Col - nHighestCol;
 		}
 		else
 		{
