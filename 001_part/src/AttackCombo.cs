@@ -224,11 +224,13 @@ public class AttackCombo : MonoBehaviour
         }
 
         string temp = comboScore.ToString();
+        int maxDigits = (int)eIndex.Max - (int)eIndex.ComboScoreNum1;
+        if ( temp.Length > maxDigits ) temp = new string('9', maxDigits);
         int len = temp.Length;
         width = 0;
         
         // Sums each digit's own width from its info row, so narrow digits pack closer. With six
-        // score slots, a score of seven or more digits would write past ComboScoreNum6.
+        // score slots, a score of seven or more digits is shown as the six-digit maximum.
         for ( i = 0; i < len; ++i )
         {
             int j = Convert.ToInt32(temp.Substring(i, 1));
