@@ -177,7 +177,7 @@ public class CostumeShopCharMain : MonoBehaviour
 
         // 해상도 변화에 따른 페이지 숫자 위치 보정 스크립트 추가 2014_05_16
         
-        _totalPage = _numOfChar / _maxViewOfChar + 1;
+        _totalPage = CostumeItemData._maxChar / _maxViewOfChar + 1;
 
         _objPage = new GameObject("PageText");
         SceneManager.script.textManager.SetTextConfig(new Color(183/255.0f, 167/255.0f, 24/255.0f), TextAlignment.Center, TextAnchor.MiddleCenter, TextManager.FontSize.Small);
@@ -185,8 +185,8 @@ public class CostumeShopCharMain : MonoBehaviour
 
         _objPage.transform.parent = this.gameObject.transform;
 
-		// The item table's count replaces the serialized value here, after _totalPage has already
-		// been derived from the earlier value; every per-character array below is sized from this
+		// The item table's count replaces the serialized value here; _totalPage above is derived
+		// from the same table count, and every per-character array below is sized from this
 		// new count.
 		_numOfChar = CostumeItemData._maxChar;
         _objChar = new GameObject[_numOfChar];
@@ -338,6 +338,7 @@ public class CostumeShopCharMain : MonoBehaviour
 		_bPressChar = false;
         _currentSelectedChar = -1;
         _currentPressChar = -1;
+        _reserveEquipChar = SaveData.myInfo.character.costumeInfo.charID;
 
         _reserveButton = UIIndex.Max;
         _bPressBack = false;
@@ -867,7 +868,7 @@ public class CostumeShopCharMain : MonoBehaviour
     {
         // The page is clamped so Prev on the first page or Next on the last cannot move outside
         // the page range.
-        page = Mathf.Clamp(page, 0, _totalPage);
+        page = Mathf.Clamp(page, 0, _totalPage - 1);
         _currentPage = page;
 
         SceneManager.script.textManager.SetTextConfig(new Color(183/255.0f, 167/255.0f, 24/255.0f), TextAlignment.Center, TextAnchor.MiddleCenter, TextManager.FontSizeNum.Size10);
