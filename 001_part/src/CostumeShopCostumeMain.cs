@@ -450,6 +450,7 @@ public class CostumeShopCostumeMain : MonoBehaviour {
       if (_bPressButton) {
         UISpriteController.ChangeSprite(_sButton[_currentButton], _smBG, UI_shop.info, _sButton[_currentButton].uiIndex - 1);
         _currentButton = -1;
+        _bPressButton = false;
       }
     }
   }
@@ -520,8 +521,8 @@ public class CostumeShopCostumeMain : MonoBehaviour {
   }
 
   private void SetPageThema(int page) {
-    // The upper bound is _totalPage, one past the last valid page index.
-    page = Mathf.Clamp(page, 0, _totalPage);
+    // The upper bound is _totalPage - 1, the last valid page index.
+    page = Mathf.Clamp(page, 0, _totalPage - 1);
     _currentPage = page;
 
     // Page 설정
