@@ -77,8 +77,6 @@ public class FriendBattle : MonoBehaviour
 							_friendBattleReqList.Insert(_reqCount, recvBattleReq);
 							_reqCount++;
 							friendBattleReq = _friendBattleReqList[_reqCount-1] as CFriendBattle;
-							_friendBattleReqList.RemoveAt(_reqCount-1);
-							_reqCount--;
 							bProcessingBattle = true;
 							
 							string msg = string.Format(CPopupInfo.strMsg[(int)Document.currentLanguage, 35], friendBattleReq.nickName);
@@ -90,7 +88,7 @@ public class FriendBattle : MonoBehaviour
 							_friendBattleReqList.Insert(_reqCount, recvBattleReq);
 							CNetworkController.BeginSend(PacketMessageType.COMM_BATTLE_CANCEL,
 								(_friendBattleReqList[_reqCount] as CFriendBattle).ConvertToBufBattleCancel());	//거절한다.
-							_reqCount++;
+							_friendBattleReqList.RemoveAt(_reqCount);
 						}
 					}
 				}
@@ -129,6 +127,12 @@ public class FriendBattle : MonoBehaviour
 				
 				case (byte)PacketMessageType.COMM_BATTLE_CANCEL_S:
 				{
+					CFriendBattle recvBattleCancel = new CFriendBattle();
+					recvBattleCancel.DecodeData(CNetwork.recvPacket.msg);
+					if(_reqCount != 0 && recvBattleCancel.Seq != friendBattleReq.Seq)
+						break;	// the answer to our own refusal of a second request
+					_friendBattleReqList.Clear();
+					_reqCount = 0;
 					if(CPopupController.popupOn)
 					{
 						if(CPopupController.GetCurrentPopup().index == CPopupInfo.Index.RecvBattleReq ||
@@ -186,6 +190,8 @@ public class FriendBattle : MonoBehaviour
 		switch(popup.index)
 		{
 		case CPopupInfo.Index.RecvBattleReq:
+			_friendBattleReqList.Clear();
+			_reqCount = 0;
 			if(popup.result == CPopupInfo.Result.Yes)
 			{
 				_requestAnswer = 1;
