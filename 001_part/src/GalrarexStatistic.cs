@@ -214,27 +214,27 @@ public class GalrarexStatistic
             {
                 strPlayTime = SinglePlayTimeParam[0];
             }
-            else if(playTime >= 121.0f && playTime <= 240.0f)
+            else if(playTime > 120.0f && playTime <= 240.0f)
             {
                 strPlayTime = SinglePlayTimeParam[1];
             }
-            else if(playTime >= 241.0f && playTime <= 350.0f)
+            else if(playTime > 240.0f && playTime <= 350.0f)
             {
                 strPlayTime = SinglePlayTimeParam[2];
             }
-            else if(playTime >= 351.0f && playTime <= 600.0f)
+            else if(playTime > 350.0f && playTime <= 600.0f)
             {
                 strPlayTime = SinglePlayTimeParam[3];
             }
-            else if(playTime >= 601.0f && playTime <= 900.0f)
+            else if(playTime > 600.0f && playTime <= 900.0f)
             {
                 strPlayTime = SinglePlayTimeParam[4];
             }
-            else if(playTime >= 901.0f && playTime <= 1800.0f)
+            else if(playTime > 900.0f && playTime <= 1800.0f)
             {
                 strPlayTime = SinglePlayTimeParam[5];
             }
-            else if(playTime >= 1801.0f)
+            else if(playTime > 1800.0f)
             {
                 strPlayTime = SinglePlayTimeParam[6];
             }
@@ -247,31 +247,31 @@ public class GalrarexStatistic
             {
                 strPlayTime = BattlePlayTimeParam[0];
             }
-            else if(playTime >= 11.0f && playTime <= 30.0f)
+            else if(playTime > 10.0f && playTime <= 30.0f)
             {
                 strPlayTime = BattlePlayTimeParam[1];
             }
-            else if(playTime >= 31.0f && playTime <= 60.0f)
+            else if(playTime > 30.0f && playTime <= 60.0f)
             {
                 strPlayTime = BattlePlayTimeParam[2];
             }
-            else if(playTime >= 61.0f && playTime <= 90.0f)
+            else if(playTime > 60.0f && playTime <= 90.0f)
             {
                 strPlayTime = BattlePlayTimeParam[3];
             }
-            else if(playTime >= 91.0f && playTime <= 120.0f)
+            else if(playTime > 90.0f && playTime <= 120.0f)
             {
                 strPlayTime = BattlePlayTimeParam[4];
             }
-            else if(playTime >= 121.0f && playTime <= 150.0f)
+            else if(playTime > 120.0f && playTime <= 150.0f)
             {
                 strPlayTime = BattlePlayTimeParam[5];
             }
-            else if(playTime >= 151.0f && playTime <= 180.0f)
+            else if(playTime > 150.0f && playTime <= 180.0f)
             {
                 strPlayTime = BattlePlayTimeParam[6];
             }
-            else if(playTime >= 181.0f)
+            else if(playTime > 180.0f)
             {
                 strPlayTime = BattlePlayTimeParam[7];
             }
