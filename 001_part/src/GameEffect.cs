@@ -625,7 +625,7 @@ public class GameEffect : MonoBehaviour
 				// Screen.width / 480 is integer division, so the speed steps up in whole
 				// multiples. At 960 wide it is 600*2 = 1200 units per second; at 1024 wide it is
 				// still 2.
-				float fX = Mathf.MoveTowards(p.x, vComboAttackTargetPos.x, fComboAttackSpeed * (Screen.width / 480) * Time.deltaTime);
+				float fX = Mathf.MoveTowards(p.x, vComboAttackTargetPos.x, fComboAttackSpeed * Mathf.Max(1, Screen.width / 480) * Time.deltaTime);
 				// y is taken from the line at the new x and capped at the target's y.
 				float fY = Mathf.Min(vComboAttackTargetPos.y, fX * (float)arComboAttackSlope[i] + (float)arComboAttackYintercept[i]);
 
