@@ -748,6 +748,8 @@ public class GameNetReadyRoom : MonoBehaviour
                         UpdateMissionInfo();
                         break;
                     case (byte)PacketMessageType.COMM_MY_INFO_INVEN_SLOT_ACK:
+                        _bCheckTimeout = false;
+                        _loadingController.SetActive(false);
                         Document.myInvenSlotItem.DecodeData(CNetwork.recvPacket.msg);
                         Document.myGameSlotItem.SetCount( Document.myInvenSlotItem );
                         Document.SetGameItemShopType( eGameItemShopType.Network );
