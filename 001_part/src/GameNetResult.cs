@@ -433,11 +433,11 @@ public class GameNetResult : MonoBehaviour {
 		// 네트워크 씬 UI
 		for(int i = 0; i < (int)ResultUIIndex.Max; i++){
 			if(_sMyResult[i] != null){
-				_smResult.RemoveSprite(_sMyResult[i]);
+				(i >= (int)ResultUIIndex.ResultPoint ? _smWinLose : _smResult).RemoveSprite(_sMyResult[i]);
 				GameObject.DestroyImmediate(_objMyResult[i]);
 			}
 			if(_sOtherResult[i] != null){
-				_smResult.RemoveSprite(_sOtherResult[i]);
+				(i >= (int)ResultUIIndex.ResultPoint ? _smWinLose : _smResult).RemoveSprite(_sOtherResult[i]);
 				GameObject.DestroyImmediate(_objOtherResult[i]);
 			}
 		}
@@ -533,7 +533,7 @@ public class GameNetResult : MonoBehaviour {
 			
 			// Every created sprite is shown, including the bonus slots, which the bonus branches
 			// below may hide again. The point labels stay under ShowPointUI's control.
-			for(int i = 0; i < (int)ResultUIIndex.Max; i++){
+			for(int i = 0; i < (int)ResultUIIndex.ResultPoint; i++){
 				if(_sMyResult[i] != null){
 					UISpriteController.ShowSprite(_sMyResult[i]);
 				}
