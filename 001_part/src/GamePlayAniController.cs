@@ -67,12 +67,13 @@ public class GamePlayAniController : MonoBehaviour
 	{
 		if (bEnable == true)
 		{
-			// Entering Clock obeys priority, but leaving it always forces Normal.
+			// Entering Clock obeys priority, and leaving it forces Normal only while Clock is still current.
 			SetAnimationBG(eGamePlayAniStatus.Clock, false);
 		}
 		else
 		{
-			SetAnimationBG(eGamePlayAniStatus.Normal, true);
+			if (_eStatus == eGamePlayAniStatus.Clock)
+				SetAnimationBG(eGamePlayAniStatus.Normal, true);
 		}
 	}
 
