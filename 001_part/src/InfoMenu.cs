@@ -965,6 +965,7 @@ public class InfoMenu : MonoBehaviour
 					UISpriteController.ShowSprite(this._spriteCommonUI[0]);
 					// Redraws the check mark for the current language. This also saves the
 					// language and sends it to the server again.
+					this._currentSelectLanguage = Document.currentLanguage;
 					this.UpdateLanguage((int)Document.currentLanguage);
 					this._textCredit.gameObject.active = false;
 					this._textURL.gameObject.active = false;
