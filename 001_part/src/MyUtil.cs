@@ -45,7 +45,7 @@ public sealed class MyUtil
     //child오브젝트들에 대해 DestoryImmediate()함수를 하위를 돌면서 해준다.
 	public	static	int		DestroyChildGameObjectActive( GameObject gameObj )
     {
-		for( int i = 0 ; i < gameObj.transform.childCount ; ++i ) 
+		for( int i = gameObj.transform.childCount - 1 ; i >= 0 ; --i ) 
 		{
 			int childCount = gameObj.transform.GetChild( i ).childCount;
 			if( childCount != 0 ) 
