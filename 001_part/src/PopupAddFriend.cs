@@ -523,7 +523,7 @@ public class PopupAddFriend : MonoBehaviour
                 SceneManager.script.textManager.ChangeText(_objInputFriendName, _inputFriendName);
                 SceneManager.script.textManager.ChangeText(_objInputFriendName, TextManager.FormatGUIText(_objInputFriendName.guiText, 160.0f * MyUIScreen.scale));
 
-                if (_keyboard.done == true)
+                if (_keyboard.done == true && _inputFriendName != string.Empty)
                 {
                     SetState(State.SendAddFriendSearch);
                 }
