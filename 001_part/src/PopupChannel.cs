@@ -375,14 +375,23 @@ public class PopupChannel : MonoBehaviour
 		for (int i = 0; i < _objUI.Length; i++)
 		{
 			if(_sUI[i] != null)
-				_smUI.RemoveSprite(_sUI[i]);
+			{
+				if (i == (int)eUIIndex.ChannelSelect ||
+					(i >= (int)eUIIndex.ChannelLoserBG1 && i <= (int)eUIIndex.ChannelLockBG4))
+					_smButton.RemoveSprite(_sUI[i]);
+				else
+					_smUI.RemoveSprite(_sUI[i]);
+			}
 
 			DestroyImmediate(_objUI[i]);
 		}
 
 		for (int i = 0; i < _objButton.Length; i++)
 		{
-			_smButton.RemoveSprite(_sButton[i]);
+			if (i == (int)eButtonIdx.Back)
+				_smUI.RemoveSprite(_sButton[i]);
+			else
+				_smButton.RemoveSprite(_sButton[i]);
 
 			DestroyImmediate(_objButton[i]);
 		}
@@ -422,6 +431,7 @@ public class PopupChannel : MonoBehaviour
 				}
 				else
 				{
+					_loadingController.SetActive(false);
 					CPopupController.PushPopup(CPopupInfo.Index.FailSelectChannel);					
 				}
 				
