@@ -950,6 +950,7 @@ public class PopupCoinShop : MonoBehaviour {
 					else	//60 픽셀 미만 입력
 					{
 						EndedMovePageCamera();
+						_bScrollMoved = false;
 					}
 
 					_timeTouchPhaseEnded = Time.time;
