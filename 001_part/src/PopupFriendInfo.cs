@@ -832,7 +832,8 @@ public class PopupFriendInfo : MonoBehaviour {
                         break;
 
                     case (byte)PacketMessageType.COMM_BATTLE_MATCH_REQ:
-                        _friendBattleReq.DecodeData(CNetwork.recvPacket.msg);
+                        CFriendBattle recvReq = (_state == State.Menu) ? _friendBattleReq : new CFriendBattle();
+                        recvReq.DecodeData(CNetwork.recvPacket.msg);
                         // An incoming battle request is offered to the player only from Menu. In
                         // any other state it is refused automatically with a cancel marked 1, so
                         // no result popup follows.
@@ -843,7 +844,7 @@ public class PopupFriendInfo : MonoBehaviour {
                         else
                         {
                             _byCancel       = 1;
-                            CNetworkController.BeginSend(PacketMessageType.COMM_BATTLE_CANCEL, _friendBattleReq.ConvertToBufBattleCancel());
+                            CNetworkController.BeginSend(PacketMessageType.COMM_BATTLE_CANCEL, recvReq.ConvertToBufBattleCancel());
                         }
                         break;
 
@@ -859,9 +860,10 @@ public class PopupFriendInfo : MonoBehaviour {
                         break;
 
                     case (byte)PacketMessageType.COMM_BATTLE_CANCEL_ANS:
-                        // All popups are closed before deciding. When _byCancel is not 0 no new
-                        // popup is pushed, so the screen is left with none.
-                        CPopupController._popupView.ForcedAllPopupPop();
+                        // All popups are closed before deciding, only for our own cancel. When
+                        // _byCancel is not 0 the popups on screen are left as they are.
+                        if (_byCancel == 0)
+                            CPopupController._popupView.ForcedAllPopupPop();
                         if (_state == State.SendTimeoutBattleCancel)
                         {
                             if (_byCancel == 0)
