@@ -498,6 +498,8 @@ public class PopupGameItemShop : MonoBehaviour {
 
             case PopupGameItemShop.State.GoCoinShop:
                 // COMM_INAPP_INFO, 코인 상점 이동
+                _bCheckTimeout = true;
+                _fSendPacketTime = Time.time;
                 _loadingController.SetActive(true);
 
                 CNetworkController.BeginSend(PacketMessageType.COMM_INAPP_INFO);
