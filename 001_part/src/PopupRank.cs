@@ -850,6 +850,7 @@ public class PopupRank : MonoBehaviour {
             else
             {
                 EndedMovePageCamera();
+                _bScrollMoved = false;
             }
             
 			// Start time of the inertia fade that Update runs after release.
