@@ -175,6 +175,7 @@ public class PopupReward : MonoBehaviour {
 				if(CPopupController.popupOn == false) {
 					// 네트웍 오류.
 					_bCheckTimeout = false;
+					_loadingController.SetActive(false);
 					CPopupController.PushPopup(CPopupInfo.Index.NetworkTimeout);
 				}
 				return;
