@@ -162,16 +162,15 @@ public sealed class PopupSceneManager : MonoBehaviour
 			_arPopupSceneObj.RemoveAt(i);
 			_arPopupScene.RemoveAt(i);
 
-            // After a close, index 0 (the oldest popup still open) becomes current and gets
-            // ReturnPopupScene, not the next most recent one. For example, with A, B, C open,
-            // closing C makes A current.
+            // After a close, the last entry (the most recent popup still open) becomes current
+            // and gets ReturnPopupScene. For example, with A, B, C open, closing C makes B current.
             if (_arPopupScene.Count > 0)
             {
                 bPopupSceneOn = true;
-                _currentPopupSceneObj = _arPopupSceneObj[0] as GameObject;
+                _currentPopupSceneObj = _arPopupSceneObj[_arPopupSceneObj.Count - 1] as GameObject;
 
                 _prevPopupScene = _currentPopupScene;
-                _currentPopupScene = (PopupSceneType)_arPopupScene[0];
+                _currentPopupScene = (PopupSceneType)_arPopupScene[_arPopupScene.Count - 1];
 
                 _currentPopupSceneObj.SendMessage("ReturnPopupScene", SendMessageOptions.DontRequireReceiver);
             }
@@ -240,10 +239,10 @@ public sealed class PopupSceneManager : MonoBehaviour
             if (_arPopupScene.Count > 0)
             {
                 bPopupSceneOn = true;
-                _currentPopupSceneObj = _arPopupSceneObj[0] as GameObject;
+                _currentPopupSceneObj = _arPopupSceneObj[_arPopupSceneObj.Count - 1] as GameObject;
 
                 _prevPopupScene = _currentPopupScene;
-                _currentPopupScene = (PopupSceneType)_arPopupScene[0];
+                _currentPopupScene = (PopupSceneType)_arPopupScene[_arPopupScene.Count - 1];
 
                 _currentPopupSceneObj.SendMessage("ReturnPopupScene", SendMessageOptions.DontRequireReceiver);
             }
@@ -301,10 +300,10 @@ public sealed class PopupSceneManager : MonoBehaviour
             if (_arPopupScene.Count > 0)
             {
                 bPopupSceneOn = true;
-                _currentPopupSceneObj = _arPopupSceneObj[0] as GameObject;
+                _currentPopupSceneObj = _arPopupSceneObj[_arPopupSceneObj.Count - 1] as GameObject;
 
                 _prevPopupScene = _currentPopupScene;
-                _currentPopupScene = (PopupSceneType)_arPopupScene[0];
+                _currentPopupScene = (PopupSceneType)_arPopupScene[_arPopupScene.Count - 1];
             }
             else
             {
