@@ -35,11 +35,11 @@ public class PopupSingleGameEffect : MonoBehaviour
                     _bSendMessage = true;
                     if (PopupSceneManager.bPopupSceneOn)
                     {
-						// With more than one popup open, index 0 (the oldest popup) gets the
-						// message rather than the one directly below.
+						// With more than one popup open, the popup directly below this one
+						// gets the message.
 						if(PopupSceneManager.sceneArray.Count > 1)
 						{
-							PopupSceneManager.GetPopupObject(0).SendMessage("RecvSingleGameEffect");
+							PopupSceneManager.GetPopupObject(PopupSceneManager.sceneArray.Count - 2).SendMessage("RecvSingleGameEffect");
 						}
 						else
 						{
