@@ -2,7 +2,7 @@ using UnityEngine;
 
 public sealed class SimpleLogger : MonoBehaviour
 {
-    private static SimpleLogger instance = new SimpleLogger();
+    private static SimpleLogger instance;
     public static SimpleLogger Instance
     {
         get
@@ -46,6 +46,7 @@ public sealed class SimpleLogger : MonoBehaviour
 	/// </summary>
 	public void Awake()
 	{
+		instance = this;
 		Clear();
 	}
 }
