@@ -479,8 +479,8 @@ public class TextManager : MonoBehaviour
 			else
 			{
 				showString += "\n" + words[i] + " ";
-				// After a break, measuring starts again from the next word.
-				showString2 = string.Empty;
+				// After a break, measuring starts again from this word.
+				showString2 = words[i] + " ";
 			}
 		}
 		tm.text = showString;
