@@ -262,7 +262,7 @@ public sealed class UISpriteController
 			string strNum;
 			strNum = num.ToString();
 			
-			if(strNum.Length > (nEndIndex - nStartIndex + 1))
+			if(strNum.Length + 1 > (nEndIndex - nStartIndex + 1))
 			{
 				Debug.LogError("DrawNumber() >> s length is not enough");
 				return fTotalWidth;
@@ -277,8 +277,8 @@ public sealed class UISpriteController
 				}
 			}
 			
-			// The zero is added after the slot-count check, so the check counts only the original
-			// digits.
+			// The zero is added after the slot-count check, and the check already counts it as one
+			// more digit.
 			strNum = "0" + strNum;
 			
 			switch(align)
