@@ -5,9 +5,10 @@ using Xunit;
 public class FriendJobsTests
 {
 	// Two hub members on one device: player2 plays once, then player1 logs in. In the single wait
-	// room player1 searches the hub's users for a friend (an unknown name is refused, player2 is
-	// added), sorts the list and opens the friend's info with its two tabs; in the network wait
-	// room the list sorts by grade and the friend is deleted from the info.
+	// room player1 searches the hub's users for a friend (an empty name sends nothing, an unknown
+	// name is refused, player2 is added), sorts the list and opens the friend's info with its two
+	// tabs; in the network wait room the list sorts by grade and the friend is deleted from the
+	// info.
 	[Fact]
 	public void FriendsFromTheHubInBothWaitRooms()
 	{
@@ -30,6 +31,7 @@ public class FriendJobsTests
 			device.Play("tap " + single + "Add Friend");
 			device.Until(() => FreshDevice.PopupScene == PopupSceneType.AddFriend);
 			Assert.Equal(new[] { "player2" }, Document.hubFriendList.hubList.Cast<CHubFriend>().Select(f => f.name));
+			device.Play("tap PopupScene/AddFriend(Clone)/TextBox", "type ");
 			device.Play("tap PopupScene/AddFriend(Clone)/TextBox", "type nobody");
 			device.Answer(CPopupInfo.Index.CannotFindFriend);
 			device.Play("tap PopupScene/AddFriend(Clone)/TextBox", "type player2");
