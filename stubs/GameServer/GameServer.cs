@@ -177,8 +177,8 @@ public sealed partial class GameServer : IDisposable
 				lock (_gate)
 				{
 					if (_log != null)
-						_log.WriteLine("recv " + (M)head[0] + " (" + body.Length + " bytes) from " + (s.User == null ? "new connection" : s.User.Nick));
-					Handle(s, (M)head[0], body);
+						_log.WriteLine("recv " + (MsgType)head[0] + " (" + body.Length + " bytes) from " + (s.User == null ? "new connection" : s.User.Nick));
+					Handle(s, (MsgType)head[0], body);
 				}
 			}
 		}
@@ -216,7 +216,7 @@ public sealed partial class GameServer : IDisposable
 			Stream = client.GetStream();
 		}
 
-		public void Send(M type, Pk body)
+		public void Send(MsgType type, PacketWriter body)
 		{
 			byte[] payload = body.ToArray();
 			byte[] frame = new byte[5 + payload.Length];
@@ -232,16 +232,16 @@ public sealed partial class GameServer : IDisposable
 	}
 
 	// Payload writer, big-endian.
-	sealed class Pk
+	sealed class PacketWriter
 	{
 		readonly List<byte> _b = new List<byte>();
 
-		public Pk U8(int v) { _b.Add((byte)v); return this; }
-		public Pk I16(int v) { return U8(v >> 8).U8(v); }
-		public Pk I32(int v) { return I16(v >> 16).I16(v); }
-		public Pk Raw(byte[] b, int from = 0) { for (int i = from; i < b.Length; i++) _b.Add(b[i]); return this; }
-		public Pk S8(string s) { byte[] b = Encoding.UTF8.GetBytes(s); return U8(b.Length).Raw(b); }
-		public Pk S16(string s) { byte[] b = Encoding.UTF8.GetBytes(s); return I16(b.Length).Raw(b); }
+		public PacketWriter U8(int v) { _b.Add((byte)v); return this; }
+		public PacketWriter I16(int v) { return U8(v >> 8).U8(v); }
+		public PacketWriter I32(int v) { return I16(v >> 16).I16(v); }
+		public PacketWriter Raw(byte[] b, int from = 0) { for (int i = from; i < b.Length; i++) _b.Add(b[i]); return this; }
+		public PacketWriter S8(string s) { byte[] b = Encoding.UTF8.GetBytes(s); return U8(b.Length).Raw(b); }
+		public PacketWriter S16(string s) { byte[] b = Encoding.UTF8.GetBytes(s); return I16(b.Length).Raw(b); }
 		public byte[] ToArray() { return _b.ToArray(); }
 	}
 

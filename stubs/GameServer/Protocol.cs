@@ -20,7 +20,7 @@ using System.Xml;
 
 public sealed partial class GameServer
 {
-	enum M : byte
+	enum MsgType : byte
 	{
 		CONNECT_GLOBAL = 0, PING, DISCONNECT, ERROR, SUSPEND = 5, RESUME, NOTICE = 11, MISSION_INFO,
 		MY_INFO = 25, MY_INFO_INVEN_COSTUME, MY_INFO_INVEN_SLOT, MY_REWARD, UPDATE_CHANNEL, UPDATE_LANGUAGE,
@@ -130,11 +130,11 @@ public sealed partial class GameServer
 	}
 
 	//--------------------------------------------------------------------------------
-	void Handle(Session s, M type, byte[] b)
+	void Handle(Session s, MsgType type, byte[] b)
 	{
-		if (type == M.PING || type == M.SUSPEND || type == M.RESUME)
+		if (type == MsgType.PING || type == MsgType.SUSPEND || type == MsgType.RESUME)
 			return;
-		if (type == M.CONNECT_GLOBAL)
+		if (type == MsgType.CONNECT_GLOBAL)
 		{
 			Login(s, b);
 			return;
@@ -142,83 +142,83 @@ public sealed partial class GameServer
 		User u = s.User;
 		if (u == null)
 		{
-			s.Send(M.ERROR, new Pk().U8(1).S8("not logged in"));
+			s.Send(MsgType.ERROR, new PacketWriter().U8(1).S8("not logged in"));
 			return;
 		}
 		NewDay(u);
 		switch (type)
 		{
-		case M.MY_INFO:
-			s.Send(type, new Pk().I32(u.Seq).S8(u.Nick).Raw(Encoding.ASCII.GetBytes(u.Lang)).I16(u.Country)
+		case MsgType.MY_INFO:
+			s.Send(type, new PacketWriter().I32(u.Seq).S8(u.Nick).Raw(Encoding.ASCII.GetBytes(u.Lang)).I16(u.Country)
 				.I32(u.Point).I32(BattleRank(u)).I32(u.Win).I32(u.Lose)
 				.I32(u.Mission).I32(u.Best).I32(u.BestLevel).I32(u.BestCombo).I32(SingleRank(u))
 				.I32(u.Weekly).I32(u.WeeklyLevel).I32(u.WeeklyCombo)
 				.I32(u.Money).U8(u.Grade).I32(u.NextGrade).U8(u.Channel).Raw(SlotBlock(u)).Raw(EquipBlock(u)));
 			break;
-		case M.MY_INFO_INVEN_COSTUME:
+		case MsgType.MY_INFO_INVEN_COSTUME:
 			{
-				Pk p = new Pk().I16(u.Chars.Count);
+				PacketWriter p = new PacketWriter().I16(u.Chars.Count);
 				u.Chars.ForEach(id => p.I16(id));
 				p.I16(u.Costumes.Count);
 				u.Costumes.ForEach(id => p.I16(id));
 				s.Send(type, p);
 			}
 			break;
-		case M.MY_INFO_INVEN_SLOT:
+		case MsgType.MY_INFO_INVEN_SLOT:
 			{
 				int[] ids = Enumerable.Range(0, 256).Where(id => u.Inven[id] > 0).ToArray();
-				Pk p = new Pk().U8(ids.Length);
+				PacketWriter p = new PacketWriter().U8(ids.Length);
 				foreach (int id in ids)
 					p.U8(id).U8(u.Inven[id]);
 				s.Send(type, p);
 			}
 			break;
-		case M.MY_REWARD:
+		case MsgType.MY_REWARD:
 			// One pending reward: [u8 0][i32 money][i32 coins][u8 0 costumes][u8 0 slot items][u8 1][u8 len][message];
 			// the message flag has the client ask again. [u8 1] when none is left.
 			if (u.Rewards.Count == 0)
 			{
-				s.Send(type, new Pk().U8(1));
+				s.Send(type, new PacketWriter().U8(1));
 				break;
 			}
 			{
 				int coins = u.Rewards.Dequeue();
 				u.Money += coins;
-				s.Send(type, new Pk().U8(0).I32(u.Money).I32(coins).U8(0).U8(0).U8(1).S8(coins + " free coins from the offer wall"));
+				s.Send(type, new PacketWriter().U8(0).I32(u.Money).I32(coins).U8(0).U8(0).U8(1).S8(coins + " free coins from the offer wall"));
 			}
 			break;
-		case M.NOTICE:
+		case MsgType.NOTICE:
 			{
-				Pk p = new Pk().U8(0).U8(_notices.Count);
+				PacketWriter p = new PacketWriter().U8(0).U8(_notices.Count);
 				for (int i = 0; i < _notices.Count; i++)
 					p.U8(i >= u.NoticesSeen ? 1 : 0).S16(_notices[i][0]).S16(_notices[i][1]);
 				u.NoticesSeen = _notices.Count;
 				s.Send(type, p);
 			}
 			break;
-		case M.UPDATE_LANGUAGE:
+		case MsgType.UPDATE_LANGUAGE:
 			u.Lang = Encoding.ASCII.GetString(b, 0, 2);
-			s.Send(type, new Pk().U8(0).Raw(b));
+			s.Send(type, new PacketWriter().U8(0).Raw(b));
 			break;
-		case M.UPDATE_CHANNEL:
+		case MsgType.UPDATE_CHANNEL:
 			u.Channel = b[0];
-			s.Send(type, new Pk().U8(0));
+			s.Send(type, new PacketWriter().U8(0));
 			break;
-		case M.MISSION_INFO:
+		case MsgType.MISSION_INFO:
 			{
-				Pk p = new Pk().U8(0).U8(3);
+				PacketWriter p = new PacketWriter().U8(0).U8(3);
 				for (int k = 0; k < 3; k++)
 					p.I32(MissionId(k)).U8(MissionType(k) + 1).I32(MissionTargets[MissionType(k)]).U8(u.MissionStatus[k]);
 				s.Send(type, p.U8(1).U8(0).I32(MissionReward));
 			}
 			break;
-		case M.MISSION_CLEAR:
+		case MsgType.MISSION_CLEAR:
 			MissionClear(s, b);
 			break;
-		case M.DAILY_INFO:
+		case MsgType.DAILY_INFO:
 			{
 				int[] ids = RewardItems();
-				Pk p = new Pk().U8(0).U8(6);
+				PacketWriter p = new PacketWriter().U8(0).U8(6);
 				for (int day = 1; day <= 5; day++)
 				{
 					p.U8(day).U8(ids.Length > 0 ? 1 : 0);
@@ -228,7 +228,7 @@ public sealed partial class GameServer
 				s.Send(type, p);
 			}
 			break;
-		case M.DAILY_REWARD:
+		case MsgType.DAILY_REWARD:
 			{
 				int day = DailyDay(u);
 				int[] ids = RewardItems();
@@ -239,41 +239,41 @@ public sealed partial class GameServer
 					if (ids.Length > 0)
 						u.Inven[DailyItem(ids, day)] += DailyCount(day);
 				}
-				s.Send(type, new Pk().U8(day > 0 ? 0 : 1));
+				s.Send(type, new PacketWriter().U8(day > 0 ? 0 : 1));
 			}
 			break;
-		case M.ADVERTISEMENT_CLICK:
+		case MsgType.ADVERTISEMENT_CLICK:
 			{
 				int[] ids = RewardItems();
 				if (u.AdClicks >= AdClicksPerDay || ids.Length == 0)
 				{
-					s.Send(type, new Pk().U8(1));
+					s.Send(type, new PacketWriter().U8(1));
 					break;
 				}
 				int id = ids[u.AdClicks % ids.Length];
 				u.AdClicks++;
 				u.Inven[id]++;
-				s.Send(type, new Pk().U8(0).U8(id).U8(1).U8(u.Inven[id]).U8(u.AdClicks));
+				s.Send(type, new PacketWriter().U8(0).U8(id).U8(1).U8(u.Inven[id]).U8(u.AdClicks));
 			}
 			break;
-		case M.INAPP_INFO:
+		case MsgType.INAPP_INFO:
 			{
-				Pk p = new Pk().U8(0).U8(CoinPacks.Length);
+				PacketWriter p = new PacketWriter().U8(0).U8(CoinPacks.Length);
 				for (int i = 0; i < CoinPacks.Length; i++)
 					p.S8(CoinPid + (i + 1)).U8(0).I32(CoinPacks[i]).I32(CoinPacks[i]).I32(0).U8(0).I32(0).S8(CoinPacks[i] + " coins");
 				s.Send(type, p);
 			}
 			break;
-		case M.INAPP_APPLE_BUY:
-			s.Send(type, new Pk().U8(3));	// 3: receipt check failed
+		case MsgType.INAPP_APPLE_BUY:
+			s.Send(type, new PacketWriter().U8(3));	// 3: receipt check failed
 			break;
-		case M.INAPP_GOOGLE_BUY_REQ:
-			s.Send(M.INAPP_GOOGLE_BUY_RES, new Pk().U8(3));
+		case MsgType.INAPP_GOOGLE_BUY_REQ:
+			s.Send(MsgType.INAPP_GOOGLE_BUY_RES, new PacketWriter().U8(3));
 			break;
-		case M.ITEM_BUY_COSTUME:
+		case MsgType.ITEM_BUY_COSTUME:
 			BuyCostume(s, b[0] == 1 ? _chars : _costumes, b[0] == 1 ? u.Chars : u.Costumes, U16(b, 1));
 			break;
-		case M.UPDATE_ITEM_EQUIP_COSTUME:
+		case MsgType.UPDATE_ITEM_EQUIP_COSTUME:
 			{
 				// [u16 charId][u8 n][n x u16 costumeId] -> [u8 result][u8 result]: 0, or 1 when one
 				// of them is neither owned nor free
@@ -285,13 +285,13 @@ public sealed partial class GameServer
 					u.Wear.Clear();
 					u.Wear.AddRange(wear);
 				}
-				s.Send(type, new Pk().U8(owned ? 0 : 1).U8(owned ? 0 : 1));
+				s.Send(type, new PacketWriter().U8(owned ? 0 : 1).U8(owned ? 0 : 1));
 			}
 			break;
-		case M.ITEM_BUY_SLOT:
+		case MsgType.ITEM_BUY_SLOT:
 			BuySlot(s, b[0]);
 			break;
-		case M.UPDATE_ITEM_EQUIP_SLOT:
+		case MsgType.UPDATE_ITEM_EQUIP_SLOT:
 			// [u8 log index][(u8 slot, u8 itemId)...]; item 255 (-1) empties the slot
 			for (int i = 1; i + 1 < b.Length; i += 2)
 			{
@@ -300,28 +300,28 @@ public sealed partial class GameServer
 				else
 					u.Slots[b[i]] = b[i + 1];
 			}
-			s.Send(type, new Pk().U8(0).Raw(SlotBlock(u)));
+			s.Send(type, new PacketWriter().U8(0).Raw(SlotBlock(u)));
 			break;
-		case M.FRIEND_LIST:
+		case MsgType.FRIEND_LIST:
 			{
-				Pk p = new Pk().U8(u.Friends.Count);
+				PacketWriter p = new PacketWriter().U8(u.Friends.Count);
 				foreach (User f in u.Friends)
 					p.I32(f.Seq).S8(f.Nick).I16(f.Country).I32(f.Point).I32(f.Best).I32(f.Weekly).U8(f.Grade);
 				s.Send(type, p);
 			}
 			break;
-		case M.FRIEND_LIST_UPDATE:
+		case MsgType.FRIEND_LIST_UPDATE:
 			{
-				Pk p = new Pk().U8(u.Friends.Count);
+				PacketWriter p = new PacketWriter().U8(u.Friends.Count);
 				foreach (User f in u.Friends)
 					p.I32(f.Seq).I32(f.Point).I32(f.Best).I32(f.Weekly).U8(f.Grade).U8(FriendState(f));
 				s.Send(type, p);
 			}
 			break;
-		case M.FRIEND_ADD:
+		case MsgType.FRIEND_ADD:
 			AddFriend(s, _users.FirstOrDefault(x => x.Nick == S8(b, 0)));
 			break;
-		case M.FRIEND_DEL:
+		case MsgType.FRIEND_DEL:
 			{
 				User f = u.Friends.FirstOrDefault(x => x.Seq == I32(b, 0));
 				if (f != null)
@@ -329,26 +329,26 @@ public sealed partial class GameServer
 					u.Friends.Remove(f);
 					f.Friends.Remove(u);
 				}
-				s.Send(type, new Pk().U8(f != null ? 0 : 1));
+				s.Send(type, new PacketWriter().U8(f != null ? 0 : 1));
 			}
 			break;
-		case M.FRIEND_INFO:
+		case MsgType.FRIEND_INFO:
 			{
 				User f = _users.FirstOrDefault(x => x.Nick == S8(b, 0));
 				if (f == null)
-					s.Send(type, new Pk().U8(1));
+					s.Send(type, new PacketWriter().U8(1));
 				else
-					s.Send(type, new Pk().U8(0).I32(f.Seq).S8(f.Nick).I16(f.Country).I32(f.Point).I32(BattleRank(f)).I32(f.Win).I32(f.Lose)
+					s.Send(type, new PacketWriter().U8(0).I32(f.Seq).S8(f.Nick).I16(f.Country).I32(f.Point).I32(BattleRank(f)).I32(f.Win).I32(f.Lose)
 						.I32(f.Best).I32(SingleRank(f)).I32(f.BestCombo).I32(f.BestLevel).U8(f.Grade).I32(f.NextGrade).Raw(EquipBlock(f)));
 			}
 			break;
-		case M.BATTLE_REQ:
+		case MsgType.BATTLE_REQ:
 			BattleRequest(s, _users.FirstOrDefault(x => x.Seq == I32(b, 0)));
 			break;
-		case M.BATTLE_ANS:
+		case MsgType.BATTLE_ANS:
 			BattleAnswer(s, _users.FirstOrDefault(x => x.Seq == I32(b, 0)), b[4]);
 			break;
-		case M.BATTLE_CANCEL:
+		case MsgType.BATTLE_CANCEL:
 			{
 				User f = _users.FirstOrDefault(x => x.Seq == I32(b, 0));
 				if (f == null)
@@ -358,23 +358,23 @@ public sealed partial class GameServer
 				if (f.BattleFrom == u)
 					f.BattleFrom = null;
 				// Both sides get _OTHER: the game reads it as the answer to its own cancel too.
-				s.Send(M.BATTLE_CANCEL_OTHER, new Pk().I32(f.Seq).S8(f.Nick));
+				s.Send(MsgType.BATTLE_CANCEL_OTHER, new PacketWriter().I32(f.Seq).S8(f.Nick));
 				if (f.Session != null)
-					f.Session.Send(M.BATTLE_CANCEL_OTHER, new Pk().I32(u.Seq).S8(u.Nick));
+					f.Session.Send(MsgType.BATTLE_CANCEL_OTHER, new PacketWriter().I32(u.Seq).S8(u.Nick));
 			}
 			break;
-		case M.SINGLE_START:
+		case MsgType.SINGLE_START:
 			u.InSingle = true;
-			s.Send(type, new Pk().U8(0));
+			s.Send(type, new PacketWriter().U8(0));
 			break;
-		case M.SINGLE_FINISH:
+		case MsgType.SINGLE_FINISH:
 			SingleFinish(s, b);
 			break;
-		case M.RANKING_SINGLE:
-		case M.RANKING_BATTLE:
+		case MsgType.RANKING_SINGLE:
+		case MsgType.RANKING_BATTLE:
 			Ranking(s, type, b[0]);
 			break;
-		case M.ROOM_JOIN:
+		case MsgType.ROOM_JOIN:
 			{
 				Leave(s);
 				Room r = _rooms.FirstOrDefault(x => !x.Private && !x.Playing && x.Members.Count == 1 && x.Channel == u.Channel);
@@ -384,45 +384,45 @@ public sealed partial class GameServer
 					_rooms.Add(r);
 				}
 				Enter(r, s);
-				s.Send(type, new Pk().U8(0));
-				s.Send(M.ROOM_INFO, RoomInfo(s));
+				s.Send(type, new PacketWriter().U8(0));
+				s.Send(MsgType.ROOM_INFO, RoomInfo(s));
 				if (Other(s) != null)
-					Other(s).Send(M.ROOM_JOIN_OTHER, new Pk().Raw(UserBlock(s)));
+					Other(s).Send(MsgType.ROOM_JOIN_OTHER, new PacketWriter().Raw(UserBlock(s)));
 			}
 			break;
-		case M.ROOM_LEAVE:
+		case MsgType.ROOM_LEAVE:
 			Leave(s);
-			s.Send(type, new Pk().U8(0));
+			s.Send(type, new PacketWriter().U8(0));
 			break;
-		case M.ROOM_READY:
-			SetRoomState(s, type, s.RoomState == 2 ? 1 : 2, M.ROOM_READY_OTHER);
+		case MsgType.ROOM_READY:
+			SetRoomState(s, type, s.RoomState == 2 ? 1 : 2, MsgType.ROOM_READY_OTHER);
 			break;
-		case M.ROOM_REGAME:
-			SetRoomState(s, type, 2, M.ROOM_REGAME_OTHER);
+		case MsgType.ROOM_REGAME:
+			SetRoomState(s, type, 2, MsgType.ROOM_REGAME_OTHER);
 			break;
-		case M.ROOM_IN_SHOP:
-			SetRoomState(s, type, 6, M.ROOM_IN_SHOP_OTHER);
+		case MsgType.ROOM_IN_SHOP:
+			SetRoomState(s, type, 6, MsgType.ROOM_IN_SHOP_OTHER);
 			break;
-		case M.ROOM_OUT_SHOP:
-			SetRoomState(s, type, 1, M.ROOM_OUT_SHOP_OTHER);
+		case MsgType.ROOM_OUT_SHOP:
+			SetRoomState(s, type, 1, MsgType.ROOM_OUT_SHOP_OTHER);
 			break;
-		case M.ROOM_GAME_DATA:
+		case MsgType.ROOM_GAME_DATA:
 			// [i32 score gained][i32 level][u8 gameOver][the rest as the opponent reads it]
 			if (s.Room == null || !s.Room.Playing)
 				break;
 			s.Score += I32(b, 0);
-			s.Send(type, new Pk().I32(s.Score));
+			s.Send(type, new PacketWriter().I32(s.Score));
 			if (Other(s) != null)
-				Other(s).Send(M.ROOM_GAME_DATA_OTHER, new Pk().I32(u.Seq).I32(s.Score).Raw(b, 9));
+				Other(s).Send(MsgType.ROOM_GAME_DATA_OTHER, new PacketWriter().I32(u.Seq).I32(s.Score).Raw(b, 9));
 			if (b[8] == 1)
 				Finish(s.Room, s);
 			break;
-		case M.ROOM_GAME_ITEM:
+		case MsgType.ROOM_GAME_ITEM:
 			if (s.Room == null || !s.Room.Playing)
 				break;
-			s.Send(type, new Pk());
+			s.Send(type, new PacketWriter());
 			if (Other(s) != null)
-				Other(s).Send(M.ROOM_GAME_ITEM_OTHER, new Pk().I32(u.Seq).Raw(b));
+				Other(s).Send(MsgType.ROOM_GAME_ITEM_OTHER, new PacketWriter().I32(u.Seq).Raw(b));
 			break;
 		}
 	}
@@ -457,14 +457,14 @@ public sealed partial class GameServer
 		if (u.Session != null && u.Session != s)
 		{
 			Session old = u.Session;
-			old.Send(M.DISCONNECT, new Pk());
+			old.Send(MsgType.DISCONNECT, new PacketWriter());
 			Leave(old);
 			old.User = null;
 		}
 		u.Session = s;
 		s.User = u;
 		NewDay(u);
-		s.Send(M.CONNECT_GLOBAL, new Pk().U8(0).U8(0).U8(0).U8(0).U8(u.AdClicks >= AdClicksPerDay ? 1 : 0).U8(DailyDay(u))
+		s.Send(MsgType.CONNECT_GLOBAL, new PacketWriter().U8(0).U8(0).U8(0).U8(0).U8(u.AdClicks >= AdClicksPerDay ? 1 : 0).U8(DailyDay(u))
 			.S8(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")));
 	}
 
@@ -561,7 +561,7 @@ public sealed partial class GameServer
 
 	static byte[] SlotBlock(User u)
 	{
-		Pk p = new Pk().U8(u.Slots.Count);
+		PacketWriter p = new PacketWriter().U8(u.Slots.Count);
 		foreach (KeyValuePair<int, int> slot in u.Slots)
 			p.U8(slot.Key).U8(slot.Value);
 		return p.ToArray();
@@ -569,7 +569,7 @@ public sealed partial class GameServer
 
 	static byte[] EquipBlock(User u)
 	{
-		Pk p = new Pk().I16(u.WearChar).U8(u.Wear.Count);
+		PacketWriter p = new PacketWriter().I16(u.WearChar).U8(u.Wear.Count);
 		u.Wear.ForEach(id => p.I16(id));
 		return p.ToArray();
 	}
@@ -577,7 +577,7 @@ public sealed partial class GameServer
 	byte[] UserBlock(Session x)
 	{
 		User u = x.User;
-		return new Pk().I32(u.Seq).S8(u.Nick).I16(u.Country).I32(u.Point).I32(u.Win).I32(u.Lose).I32(BattleRank(u))
+		return new PacketWriter().I32(u.Seq).S8(u.Nick).I16(u.Country).I32(u.Point).I32(u.Win).I32(u.Lose).I32(BattleRank(u))
 			.U8(u.Grade).U8(x.RoomState).Raw(EquipBlock(u)).ToArray();
 	}
 
@@ -608,7 +608,7 @@ public sealed partial class GameServer
 				done.Add(MissionId(k));
 			}
 		}
-		Pk p = new Pk().U8(done.Count);
+		PacketWriter p = new PacketWriter().U8(done.Count);
 		done.ForEach(id => p.I32(id).U8(1));
 		if (u.MissionStatus.All(x => x == 2) && !u.MissionRewarded)
 		{
@@ -618,15 +618,15 @@ public sealed partial class GameServer
 		}
 		else
 			p.U8(0);
-		s.Send(M.MISSION_CLEAR, p);
+		s.Send(MsgType.MISSION_CLEAR, p);
 	}
 
 	// After a match: [u8 n][(u8 order, i32 id, i32 progress, u8 status 1 newly done / 2 done / 0)...]
 	// for today's missions that the server counts itself.
-	Pk BattleMissions(User u)
+	PacketWriter BattleMissions(User u)
 	{
 		List<int> ks = Enumerable.Range(0, 3).Where(k => ServerProgress(u, MissionType(k)) >= 0).ToList();
-		Pk p = new Pk().U8(ks.Count);
+		PacketWriter p = new PacketWriter().U8(ks.Count);
 		foreach (int k in ks)
 		{
 			int progress = ServerProgress(u, MissionType(k));
@@ -704,7 +704,7 @@ public sealed partial class GameServer
 			u.Money -= price;
 			owned.Add(id);
 		}
-		s.Send(M.ITEM_BUY_COSTUME, new Pk().U8(result).I16(id).I32(u.Money));
+		s.Send(MsgType.ITEM_BUY_COSTUME, new PacketWriter().U8(result).I16(id).I32(u.Money));
 	}
 
 	static bool Owns(List<int> owned, Dictionary<int, int> prices, int id)
@@ -732,7 +732,7 @@ public sealed partial class GameServer
 			u.Money -= item[0];
 			u.Inven[id] += item[1];
 		}
-		s.Send(M.ITEM_BUY_SLOT, new Pk().U8(result).U8(id).U8(u.Inven[id]).I32(u.Money));
+		s.Send(MsgType.ITEM_BUY_SLOT, new PacketWriter().U8(result).U8(id).U8(u.Inven[id]).I32(u.Money));
 	}
 
 	// [i32 nextMission][i32 score][i32 level][i32 combo][i32 fever][i32 seconds] ->
@@ -751,24 +751,24 @@ public sealed partial class GameServer
 		u.WeeklyLevel = Math.Max(u.WeeklyLevel, level);
 		u.WeeklyCombo = Math.Max(u.WeeklyCombo, combo);
 		u.Money += gained;
-		s.Send(M.SINGLE_FINISH, new Pk().I32(u.Mission).I32(u.Best).I32(u.BestLevel).I32(u.BestCombo)
+		s.Send(MsgType.SINGLE_FINISH, new PacketWriter().I32(u.Mission).I32(u.Best).I32(u.BestLevel).I32(u.BestCombo)
 			.I32(u.Weekly).I32(u.WeeklyLevel).I32(u.WeeklyCombo).I32(gained).I32(u.Money));
 	}
 
 	// [u8 1 friends / 2 country / 3 everyone] -> [u8 same][my record][u8 n][records], best first:
 	// single [i32 rank][i16 country][u8 len][nick][i32 score][i32 level],
 	// battle [i32 rank][i16 country][u8 len][nick][u8 grade][i32 point].
-	void Ranking(Session s, M type, byte group)
+	void Ranking(Session s, MsgType type, byte group)
 	{
 		User u = s.User;
 		IEnumerable<User> members = group == 1 ? u.Friends.Concat(new[] { u }) : group == 2 ? _users.Where(x => x.Country == u.Country) : _users;
-		List<User> list = (type == M.RANKING_SINGLE ? members.OrderByDescending(x => x.Best) : members.OrderByDescending(x => x.Point)).ToList();
-		Pk p = new Pk().U8(group);
+		List<User> list = (type == MsgType.RANKING_SINGLE ? members.OrderByDescending(x => x.Best) : members.OrderByDescending(x => x.Point)).ToList();
+		PacketWriter p = new PacketWriter().U8(group);
 		Action<User> record = x =>
 		{
-			int rank = 1 + list.Count(y => type == M.RANKING_SINGLE ? y.Best > x.Best : y.Point > x.Point);
+			int rank = 1 + list.Count(y => type == MsgType.RANKING_SINGLE ? y.Best > x.Best : y.Point > x.Point);
 			p.I32(rank).I16(x.Country).S8(x.Nick);
-			if (type == M.RANKING_SINGLE)
+			if (type == MsgType.RANKING_SINGLE)
 				p.I32(x.Best).I32(x.BestLevel);
 			else
 				p.U8(x.Grade).I32(x.Point);
@@ -787,7 +787,7 @@ public sealed partial class GameServer
 	{
 		User u = s.User;
 		int result = f == null ? 1 : f == u ? 4 : u.Friends.Contains(f) ? 2 : u.Friends.Count >= MaxFriends ? 3 : 0;
-		Pk p = new Pk().U8(result);
+		PacketWriter p = new PacketWriter().U8(result);
 		if (result == 0)
 		{
 			u.Friends.Add(f);
@@ -795,7 +795,7 @@ public sealed partial class GameServer
 				f.Friends.Add(u);
 			p.I32(f.Seq).S8(f.Nick).I16(f.Country).I32(f.Point).I32(BattleRank(f)).U8(f.Grade).I32(f.Win).I32(f.Lose).Raw(EquipBlock(f));
 		}
-		s.Send(M.FRIEND_ADD, p);
+		s.Send(MsgType.FRIEND_ADD, p);
 	}
 
 	// BATTLE_REQ [i32 friend seq] -> BATTLE_REQ_OTHER [u8 result: 0 sent, 1 friend offline, 2 no
@@ -805,11 +805,11 @@ public sealed partial class GameServer
 		User u = s.User;
 		int result = f == null || !u.Friends.Contains(f) ? 2 : f.Session == null ? 1
 			: f.Session.Room != null || f.InSingle || f.BattleFrom != null ? 3 : 0;
-		s.Send(M.BATTLE_REQ_OTHER, new Pk().U8(result));
+		s.Send(MsgType.BATTLE_REQ_OTHER, new PacketWriter().U8(result));
 		if (result == 0)
 		{
 			f.BattleFrom = u;
-			f.Session.Send(M.BATTLE_REQ, new Pk().I32(u.Seq).S8(u.Nick));
+			f.Session.Send(MsgType.BATTLE_REQ, new PacketWriter().I32(u.Seq).S8(u.Nick));
 		}
 	}
 
@@ -821,11 +821,11 @@ public sealed partial class GameServer
 		User u = s.User;
 		bool waiting = from != null && u.BattleFrom == from && from.Session != null;
 		u.BattleFrom = null;
-		s.Send(M.BATTLE_ANS, new Pk().U8(waiting ? 0 : 1));
+		s.Send(MsgType.BATTLE_ANS, new PacketWriter().U8(waiting ? 0 : 1));
 		if (!waiting)
 			return;
 		Session other = from.Session;
-		other.Send(M.BATTLE_ANS_OTHER, new Pk().I32(u.Seq).U8(answer));
+		other.Send(MsgType.BATTLE_ANS_OTHER, new PacketWriter().I32(u.Seq).U8(answer));
 		if (answer != 1)
 			return;
 		Leave(other);
@@ -834,8 +834,8 @@ public sealed partial class GameServer
 		_rooms.Add(r);
 		Enter(r, other);
 		Enter(r, s);
-		other.Send(M.ROOM_INFO, RoomInfo(other));
-		s.Send(M.ROOM_INFO, RoomInfo(s));
+		other.Send(MsgType.ROOM_INFO, RoomInfo(other));
+		s.Send(MsgType.ROOM_INFO, RoomInfo(s));
 	}
 
 	//--------------------------------------------------------------------------------
@@ -854,10 +854,10 @@ public sealed partial class GameServer
 		return s.Room == null ? null : s.Room.Members.FirstOrDefault(x => x != s);
 	}
 
-	Pk RoomInfo(Session s)
+	PacketWriter RoomInfo(Session s)
 	{
 		Session o = Other(s);
-		Pk p = new Pk().I32(s.Room.Owner.User.Seq).U8(o == null ? 0 : 1);
+		PacketWriter p = new PacketWriter().I32(s.Room.Owner.User.Seq).U8(o == null ? 0 : 1);
 		return o == null ? p : p.Raw(UserBlock(o));
 	}
 
@@ -879,28 +879,28 @@ public sealed partial class GameServer
 			return;
 		}
 		r.Private = false;
-		o.Send(M.ROOM_LEAVE_OTHER, new Pk().I32(s.User.Seq));
+		o.Send(MsgType.ROOM_LEAVE_OTHER, new PacketWriter().I32(s.User.Seq));
 		if (r.Owner == s)
 		{
 			r.Owner = o;
-			o.Send(M.ROOM_HOST_CHANGED, new Pk().I32(o.User.Seq));
+			o.Send(MsgType.ROOM_HOST_CHANGED, new PacketWriter().I32(o.User.Seq));
 		}
 	}
 
 	// READY toggles waiting/ready, REGAME sets ready, IN_SHOP and OUT_SHOP set 6 and 1. The reply
 	// is [u8 new state]; the other player gets [i32 seq][u8 state] (REGAME_OTHER reads the seq
 	// only). Two ready players start: ROOM_START to both, [u8 0][i32 n][(i32 seq, slot block)...].
-	void SetRoomState(Session s, M type, int state, M otherType)
+	void SetRoomState(Session s, MsgType type, int state, MsgType otherType)
 	{
 		s.RoomState = (byte)state;
-		s.Send(type, new Pk().U8(state));
+		s.Send(type, new PacketWriter().U8(state));
 		Session o = Other(s);
 		if (o == null)
 			return;
-		o.Send(otherType, new Pk().I32(s.User.Seq).U8(state));
+		o.Send(otherType, new PacketWriter().I32(s.User.Seq).U8(state));
 		if (state == 2 && o.RoomState == 2 && !s.Room.Playing)
 		{
-			Pk p = new Pk().U8(0).I32(2);
+			PacketWriter p = new PacketWriter().U8(0).I32(2);
 			foreach (Session m in s.Room.Members)
 			{
 				m.Score = 0;
@@ -908,7 +908,7 @@ public sealed partial class GameServer
 			}
 			s.Room.Playing = true;
 			foreach (Session m in s.Room.Members)
-				m.Send(M.ROOM_START, p);
+				m.Send(MsgType.ROOM_START, p);
 		}
 	}
 
@@ -944,7 +944,7 @@ public sealed partial class GameServer
 			u.BattleBest = Math.Max(u.BattleBest, m.Score);
 			m.RoomState = 1;
 		}
-		Pk p = new Pk().U8(r.Members.Count);
+		PacketWriter p = new PacketWriter().U8(r.Members.Count);
 		for (int i = 0; i < r.Members.Count; i++)
 		{
 			User u = r.Members[i].User;
@@ -953,8 +953,8 @@ public sealed partial class GameServer
 		}
 		foreach (Session m in r.Members)
 		{
-			m.Send(M.ROOM_FINISH, p);
-			m.Send(M.ROOM_FINISH_MISSION_DATA, BattleMissions(m.User));
+			m.Send(MsgType.ROOM_FINISH, p);
+			m.Send(MsgType.ROOM_FINISH_MISSION_DATA, BattleMissions(m.User));
 		}
 	}
 }
