@@ -248,65 +248,65 @@ public class CFriendList
 	public void DecodeFriendList(byte[] buff)
 	{
 		// Read cursor into buff; each field advances it by the field's width.
-		int idlx = 0;
+		int offset = 0;
 		
 		// Clear runs before the length check, so even an empty or null packet resets the list to
 		// the player's entry alone.
 		Clear();
-		if( !HasBytes(buff, idlx, 1) )
+		if( !HasBytes(buff, offset, 1) )
 		{
 			return;
 		}
 		
-		int _count = (int)buff[idlx];
-		idlx++;		
+		int _count = (int)buff[offset];
+		offset++;		
 
 		MyDebugMsg.Log("DecodeFriendList() !!");
 		for( int i = 0; i < _count; ++i )
 		{
 			// A record is 4 seq bytes, 1 length byte, the name, then 15 bytes (2 country, 4 point,
 			// 4 score, 4 weekly score, 1 grade); decoding stops at the first truncated record.
-			if( !HasBytes(buff, idlx, 5) || !HasBytes(buff, idlx + 5, buff[idlx + 4] + 15) )
+			if( !HasBytes(buff, offset, 5) || !HasBytes(buff, offset + 5, buff[offset + 4] + 15) )
 			{
 				break;
 			}
-			CFriend _functor = new CFriend();
+			CFriend friend = new CFriend();
 			
 			//시퀀스			
-			_functor.Seq = CNetUtil.BytesToInt32( buff, idlx );			
-			idlx += 4;
+			friend.Seq = CNetUtil.BytesToInt32( buff, offset );			
+			offset += 4;
 			
 			//닉넴
-			_functor.nickNameLen = buff[idlx];
-			idlx++;
-			_functor.nickName = CNetUtil.BytesToString(buff, idlx, _functor.nickNameLen);
-			idlx += _functor.nickNameLen;
+			friend.nickNameLen = buff[offset];
+			offset++;
+			friend.nickName = CNetUtil.BytesToString(buff, offset, friend.nickNameLen);
+			offset += friend.nickNameLen;
 			
 			//국가
-			_functor.country = CNetUtil.BytesToInt16(buff, idlx);
-			idlx += 2;			
-			MyDebugMsg.Log( i + "-th country : " + _functor.country );
+			friend.country = CNetUtil.BytesToInt16(buff, offset);
+			offset += 2;			
+			MyDebugMsg.Log( i + "-th country : " + friend.country );
 			
 			//점수
-			_functor.point = CNetUtil.BytesToInt32( buff, idlx );			
-			idlx += 4;	
+			friend.point = CNetUtil.BytesToInt32( buff, offset );			
+			offset += 4;	
 			
 			//스코어
-			_functor.singleScore = CNetUtil.BytesToInt32( buff, idlx );			
-			idlx += 4;	
+			friend.singleScore = CNetUtil.BytesToInt32( buff, offset );			
+			offset += 4;	
 			
 			//위클리 스코어
-			_functor.singleWeeklyScore = CNetUtil.BytesToInt32( buff, idlx );			
-			idlx += 4;	
+			friend.singleWeeklyScore = CNetUtil.BytesToInt32( buff, offset );			
+			offset += 4;	
 			
-			_functor.grade = (int)buff[idlx];			
-			idlx++;	
+			friend.grade = (int)buff[offset];			
+			offset++;	
 					
 			// Friends from the full list start OFFLINE; state comes later through update packets.
-			_functor.state = FriendState.OFFLINE;
+			friend.state = FriendState.OFFLINE;
 
 			// Friends beyond the cap are silently dropped by Add.
-			Add(_functor);
+			Add(friend);
 		}			
 	}
 
@@ -320,57 +320,57 @@ public class CFriendList
 		}
 		//점수, 랭킹, [캐릭터 ] 갱신
 		  
-		int idlx = 0;
+		int offset = 0;
 		
-		int _count = (int)buff[idlx];
+		int _count = (int)buff[offset];
 		
-		idlx++;
+		offset++;
 
 		// Caps the count to whole records present, e.g. a 40-byte buffer holds (40-1)/18 = 2
 		// records.
-		_count = Mathf.Min(_count, (buff.Length - idlx) / 18);
+		_count = Mathf.Min(_count, (buff.Length - offset) / 18);
 
 		// Before applying updates, every friend is reset to OFFLINE and only the player's own
 		// entry is refreshed from the save data and marked ONLINE.
 		for( int i = 0; i < count; ++i )
 		{
-			CFriend _functor = GetByIndex(i);
-			if( _functor.Seq == SaveData.myInfo.netGame.nSEQ )
+			CFriend friend = GetByIndex(i);
+			if( friend.Seq == SaveData.myInfo.netGame.nSEQ )
 			{
 				CCharacterInfo _chr = new CCharacterInfo(null);
 				SaveData.myInfo.character.CopyTo(_chr);
 				
-				_functor.state = FriendState.ONLINE;
-				_functor.point = SaveData.myInfo.netGame.nPoint;
-				_functor.nextGradePoint = SaveData.myInfo.netGame.nextGradePoint;
-				_functor.battleRank = SaveData.myInfo.netGame.nRanking;
-				_functor.grade = (int)SaveData.myInfo.netGame.byGrade;
-				_functor.battleWin = SaveData.myInfo.netGame.nMatchWinCnt;
-				_functor.battleLose = SaveData.myInfo.netGame.nMatchLoseCnt;
+				friend.state = FriendState.ONLINE;
+				friend.point = SaveData.myInfo.netGame.nPoint;
+				friend.nextGradePoint = SaveData.myInfo.netGame.nextGradePoint;
+				friend.battleRank = SaveData.myInfo.netGame.nRanking;
+				friend.grade = (int)SaveData.myInfo.netGame.byGrade;
+				friend.battleWin = SaveData.myInfo.netGame.nMatchWinCnt;
+				friend.battleLose = SaveData.myInfo.netGame.nMatchLoseCnt;
 
-				_functor.singleRank = SaveData.myInfo.singleGame.nServerRank;
-				_functor.singleScore = SaveData.myInfo.singleGame.nServerBestGameScore;
-				_functor.singleCombo = SaveData.myInfo.singleGame.nServerBestComboCnt;
-				_functor.singleLevel = SaveData.myInfo.singleGame.nServerBestLevel;
-				_functor.singleWeeklyScore = SaveData.myInfo.singleGame.nServerWeeklyGameScore;
-				_functor.charInfo = _chr;
+				friend.singleRank = SaveData.myInfo.singleGame.nServerRank;
+				friend.singleScore = SaveData.myInfo.singleGame.nServerBestGameScore;
+				friend.singleCombo = SaveData.myInfo.singleGame.nServerBestComboCnt;
+				friend.singleLevel = SaveData.myInfo.singleGame.nServerBestLevel;
+				friend.singleWeeklyScore = SaveData.myInfo.singleGame.nServerWeeklyGameScore;
+				friend.charInfo = _chr;
 			}
 			else
 			{
-				_functor.state = FriendState.OFFLINE;
+				friend.state = FriendState.OFFLINE;
 			}
 		}
 		
 		for( int i = 0; i < _count; ++i )
 		{
-			int _seq = CNetUtil.BytesToInt32( buff, idlx );	
+			int _seq = CNetUtil.BytesToInt32( buff, offset );	
 			
-			CFriend _functor = GetBySeq( _seq );
+			CFriend friend = GetBySeq( _seq );
 			
-			if( _functor == null )
+			if( friend == null )
 			{
 				// Skips the 18 bytes of a record whose seq is not in the list.
-				idlx = idlx + 4 + 4 + 4 + 4 + 1 + 1;
+				offset = offset + 4 + 4 + 4 + 4 + 1 + 1;
 			}
 			else
 			{
@@ -380,10 +380,10 @@ public class CFriendList
 				
 				for(int j = 0; j < _temp.Length; ++j )
 				{
-					_temp[j] = buff[idlx];
-					idlx++;
+					_temp[j] = buff[offset];
+					offset++;
 				}			
-				_functor.Update(_temp);				
+				friend.Update(_temp);				
 			}
 		}
 		
@@ -395,11 +395,11 @@ public class CFriendList
 	//( F0, 04 )
 	public byte DecodeFriendInfo(byte[] buff)
 	{	
-		int idlx = 0;
+		int offset = 0;
 		
 		// Returns 1 when the buffer is empty, the same code as user not found.
 		byte _result = 0x01;
-		if( !HasBytes(buff, idlx, 1) )
+		if( !HasBytes(buff, offset, 1) )
 		{
 			return _result;
 		}
@@ -407,95 +407,95 @@ public class CFriendList
 		//nResult(0: success, 1: 유저 찾을 수 없음, 2: 유저는 있으나 오프라인, 3: DB 에러)
 		if( buff[0] == 0x00 ) //Success
 		{
-			idlx++;
+			offset++;
 			// After the result byte come 4 seq bytes, 1 length byte, the name, then 39 fixed bytes
 			// plus the first 3 bytes of the item block.
-			if( !HasBytes(buff, idlx, 5) || !HasBytes(buff, idlx + 5, buff[idlx + 4] + 39 + 3) )
+			if( !HasBytes(buff, offset, 5) || !HasBytes(buff, offset + 5, buff[offset + 4] + 39 + 3) )
 			{
 				return _result;
 			}
-			CFriend _functor = GetBySeq( CNetUtil.BytesToInt32( buff, idlx) );
+			CFriend friend = GetBySeq( CNetUtil.BytesToInt32( buff, offset) );
 			// Info for someone not in the list is ignored, yet the success code is still returned.
-			if( _functor == null )
+			if( friend == null )
 			{
 				return _result;
 			}
 			
-			idlx += 4;
+			offset += 4;
 			
 			//닉넴
-			_functor.nickNameLen = buff[idlx];
-			idlx++;
-			_functor.nickName = CNetUtil.BytesToString(buff, idlx, _functor.nickNameLen);
-			idlx += _functor.nickNameLen;
+			friend.nickNameLen = buff[offset];
+			offset++;
+			friend.nickName = CNetUtil.BytesToString(buff, offset, friend.nickNameLen);
+			offset += friend.nickNameLen;
 			
 			//국가
-			_functor.country = CNetUtil.BytesToInt16(buff, idlx);
-			idlx += 2;
+			friend.country = CNetUtil.BytesToInt16(buff, offset);
+			offset += 2;
 		
-			_functor.point = CNetUtil.BytesToInt32( buff, idlx );			
-			idlx += 4;	
+			friend.point = CNetUtil.BytesToInt32( buff, offset );			
+			offset += 4;	
 			
 			//랭킹(대전)
-			_functor.battleRank = CNetUtil.BytesToInt32( buff, idlx );			
-			idlx += 4;	
+			friend.battleRank = CNetUtil.BytesToInt32( buff, offset );			
+			offset += 4;	
 			//승리
-			_functor.battleWin = CNetUtil.BytesToInt32( buff, idlx );		
-			idlx += 4;	
+			friend.battleWin = CNetUtil.BytesToInt32( buff, offset );		
+			offset += 4;	
 			//패배
-			_functor.battleLose = CNetUtil.BytesToInt32( buff, idlx );		
-			idlx += 4;	
+			friend.battleLose = CNetUtil.BytesToInt32( buff, offset );		
+			offset += 4;	
 			
 			//점수(솔로)
-			_functor.singleScore = CNetUtil.BytesToInt32( buff, idlx );			
-			idlx += 4;	
+			friend.singleScore = CNetUtil.BytesToInt32( buff, offset );			
+			offset += 4;	
 			//랭킹(솔로)
-			_functor.singleRank = CNetUtil.BytesToInt32( buff, idlx );			
-			idlx += 4;	
+			friend.singleRank = CNetUtil.BytesToInt32( buff, offset );			
+			offset += 4;	
 			//콤보(솔로)
-			_functor.singleCombo = CNetUtil.BytesToInt32( buff, idlx );			
-			idlx += 4;	
+			friend.singleCombo = CNetUtil.BytesToInt32( buff, offset );			
+			offset += 4;	
 			//레벨(솔로)
-			_functor.singleLevel = CNetUtil.BytesToInt32( buff, idlx );			
-			idlx += 4;	
+			friend.singleLevel = CNetUtil.BytesToInt32( buff, offset );			
+			offset += 4;	
 			
-			_functor.grade = (int)buff[idlx];			
-			idlx++;	
+			friend.grade = (int)buff[offset];			
+			offset++;	
 
-			_functor.nextGradePoint = CNetUtil.BytesToInt32( buff, idlx );			
-			idlx += 4;	
+			friend.nextGradePoint = CNetUtil.BytesToInt32( buff, offset );			
+			offset += 4;	
 			
 			// The item block is 2 leading bytes, a count byte, then two bytes per item; e.g. a
 			// count of 4 needs 3 + 8 = 11 bytes.
-			if( !HasBytes(buff, idlx, 3 + (int)buff[idlx + 2]*2) )
+			if( !HasBytes(buff, offset, 3 + (int)buff[offset + 2]*2) )
 			{
 				return _result;
 			}
 			// Copies the item block with the same layout: the 2 leading bytes, the count byte at
 			// index 2, then the item pairs.
-			byte[] _temp = new byte[3+(int)buff[idlx + 2]*2];
+			byte[] _temp = new byte[3+(int)buff[offset + 2]*2];
 			int _i = 0;
 			
 			for(_i = 0; _i < 2; ++_i )
 			{
-				_temp.SetValue(buff[idlx + _i], _i );			
+				_temp.SetValue(buff[offset + _i], _i );			
 			}
 
-			idlx += 2;			
+			offset += 2;			
 
-			_temp.SetValue(buff[idlx],_i);	
+			_temp.SetValue(buff[offset],_i);	
 			
-			// Copying starts at index 2 and reads from buff[idlx + i - 2], so it covers the count
+			// Copying starts at index 2 and reads from buff[offset + i - 2], so it covers the count
 			// byte and the item bytes that follow.
-			if(buff[idlx] > 0)
+			if(buff[offset] > 0)
 			{
 				for( _i = 2; _i < _temp.Length; ++_i )
 				{
-					_temp.SetValue(buff[idlx + _i - 2],_i );				
+					_temp.SetValue(buff[offset + _i - 2],_i );				
 				}
 			}
 
-			_functor.charInfo.DecodeItemInfo(_temp);
+			friend.charInfo.DecodeItemInfo(_temp);
 			
 			return _result;
 		}	
@@ -506,7 +506,7 @@ public class CFriendList
 	//( F0, 06 )
 	public void DecodeAddFriend(byte[] buff)
 	{
-		int idlx = 0;
+		int offset = 0;
 		// The first byte is skipped; the check covers seq and length, then the name, 19 fixed
 		// bytes and the 3-byte item header.
 		if( !HasBytes(buff, 1, 5) || !HasBytes(buff, 6, buff[5] + 19 + 3) )
@@ -514,72 +514,72 @@ public class CFriendList
 			return;
 		}
 		
-		CFriend _functor = new CFriend();
+		CFriend friend = new CFriend();
 		
-		idlx++;		
+		offset++;		
 		//시퀀스			
-		_functor.Seq = CNetUtil.BytesToInt32( buff, idlx );			
-		idlx += 4;
+		friend.Seq = CNetUtil.BytesToInt32( buff, offset );			
+		offset += 4;
 		
 		//닉넴
-		_functor.nickNameLen = buff[idlx];
-		idlx++;
-		_functor.nickName = CNetUtil.BytesToString(buff, idlx, _functor.nickNameLen);
-		idlx += _functor.nickNameLen;
+		friend.nickNameLen = buff[offset];
+		offset++;
+		friend.nickName = CNetUtil.BytesToString(buff, offset, friend.nickNameLen);
+		offset += friend.nickNameLen;
 		
 		//국가
-		_functor.country = CNetUtil.BytesToInt16(buff, idlx);
-		idlx += 2;			
+		friend.country = CNetUtil.BytesToInt16(buff, offset);
+		offset += 2;			
 		
 		//점수
-		_functor.point = CNetUtil.BytesToInt32( buff, idlx );			
-		idlx += 4;	
+		friend.point = CNetUtil.BytesToInt32( buff, offset );			
+		offset += 4;	
 		
 		//랭킹(대전)
-		_functor.battleRank = CNetUtil.BytesToInt32( buff, idlx );			
-		idlx += 4;	
+		friend.battleRank = CNetUtil.BytesToInt32( buff, offset );			
+		offset += 4;	
 		
 		//계급
-		_functor.grade = (int)buff[idlx];			
-		idlx++;	
+		friend.grade = (int)buff[offset];			
+		offset++;	
 		
 		//멀티전체 승리횟수
-		_functor.battleWin = CNetUtil.BytesToInt32( buff, idlx );			
-		idlx += 4;	
+		friend.battleWin = CNetUtil.BytesToInt32( buff, offset );			
+		offset += 4;	
 		
 		//멀티전체 패배횟수
-		_functor.battleLose = CNetUtil.BytesToInt32( buff, idlx );			
-		idlx += 4;	
+		friend.battleLose = CNetUtil.BytesToInt32( buff, offset );			
+		offset += 4;	
 		
 		//wear char
-		if( !HasBytes(buff, idlx, 3 + (int)buff[idlx + 2]*2) )
+		if( !HasBytes(buff, offset, 3 + (int)buff[offset + 2]*2) )
 		{
 			return;
 		}
-		byte[] _temp = new byte[3+(int)buff[idlx + 2]*2];
+		byte[] _temp = new byte[3+(int)buff[offset + 2]*2];
 		int _i = 0;
 		
 		for(_i = 0; _i < 2; ++_i )
 		{
-			_temp.SetValue(buff[idlx + _i], _i );			
+			_temp.SetValue(buff[offset + _i], _i );			
 		}
 
-		idlx += 2;			
+		offset += 2;			
 
-		_temp.SetValue(buff[idlx],_i);	
+		_temp.SetValue(buff[offset],_i);	
 		
-		if(buff[idlx] > 0)
+		if(buff[offset] > 0)
 		{
 			for( _i = 2; _i < _temp.Length; ++_i )
 			{
-				_temp.SetValue(buff[idlx + _i - 2],_i );				
+				_temp.SetValue(buff[offset + _i - 2],_i );				
 			}
 		}
 		
-		_functor.charInfo.DecodeItemInfo(_temp);
+		friend.charInfo.DecodeItemInfo(_temp);
 		
 		// The new friend goes to the end and is not sorted here.
-		Add(_functor);
+		Add(friend);
 	}
 	
 	private static bool HasBytes(byte[] buff, int offset, int length)

@@ -72,10 +72,10 @@ public class CHubFriendList
 	// ƒ£±∏µÓ∑œ
 	public void Add(string username)
 	{
-		CHubFriend _functor = new CHubFriend(username);
-		_functor.bGameFriend = false;
+		CHubFriend friend = new CHubFriend(username);
+		friend.bGameFriend = false;
 		// Duplicate names are not checked, so the same contact can be added twice.
-		_list.Add(_functor);
+		_list.Add(friend);
 	}
 	
 	/// <summary>
@@ -87,17 +87,17 @@ public class CHubFriendList
 		
 		for(int i = 0; i < _list.Count; ++i)
 		{
-			CHubFriend _functor = _list[i] as CHubFriend;
+			CHubFriend friend = _list[i] as CHubFriend;
 			// The flag is reset first so contacts who are no longer game friends return to
 			// hubList.
-			_functor.bGameFriend = false;
+			friend.bGameFriend = false;
 			
 			for(int j = 0; j < gameFriend.list.Count; ++j)
 			{
 				CFriend _friend = gameFriend.GetByIndex(j);
-				if( _friend.nickName.Equals( _functor.name ) )
+				if( _friend.nickName.Equals( friend.name ) )
 				{
-					_functor.bGameFriend = true;
+					friend.bGameFriend = true;
 					break;
 				}
 			}	
@@ -106,10 +106,10 @@ public class CHubFriendList
 		//ƒ£±∏ ∏Ò∑œ
 		for(int i = 0; i < _list.Count; ++i)
 		{
-			CHubFriend _functor = _list[i] as CHubFriend;
-			if( !_functor.bGameFriend )
+			CHubFriend friend = _list[i] as CHubFriend;
+			if( !friend.bGameFriend )
 			{
-				_hubList.Add(_functor);
+				_hubList.Add(friend);
 			}
 		}
 	}
@@ -123,14 +123,14 @@ public class CHubFriendList
 		//ƒ£±∏ ∏Ò∑œ
 		for(int i = 0; i < _hubList.Count; ++i)
 		{
-			CHubFriend _functor = _hubList[i] as CHubFriend;
+			CHubFriend friend = _hubList[i] as CHubFriend;
 
 			for(int j = 0; j < gameFriend.list.Count; ++j)
 			{
 				CFriend _friend = gameFriend.GetByIndex(j);
-				if( _friend.nickName.Equals( _functor.name ) )
+				if( _friend.nickName.Equals( friend.name ) )
 				{
-					_functor.bGameFriend = true;
+					friend.bGameFriend = true;
 					break;
 				}
 			}	
@@ -145,10 +145,10 @@ public class CHubFriendList
 		_searchList.Clear();
 		for(int i = 0; i < _hubList.Count; ++i)
 		{
-			CHubFriend _functor = _hubList[i] as CHubFriend;
-			if( _functor.name.Contains(word) )
+			CHubFriend friend = _hubList[i] as CHubFriend;
+			if( friend.name.Contains(word) )
 			{
-				_searchList.Add(_functor);
+				_searchList.Add(friend);
 			}
 		}
 	}
@@ -161,8 +161,8 @@ public class CHubFriendList
 		int _idx = -1;
 		for(int i = 0; i < _hubList.Count; ++i)
 		{
-			CHubFriend _functor = _hubList[i] as CHubFriend;
-			if( _functor.name.Equals(name) )
+			CHubFriend friend = _hubList[i] as CHubFriend;
+			if( friend.name.Equals(name) )
 			{
 				_idx = i;
 				break;

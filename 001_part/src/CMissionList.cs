@@ -81,10 +81,10 @@ public class CMissionList
 		{
 			if(_xtr.NodeType == XmlNodeType.Element && _xtr.Name == "TextInfo")
 			{
-				CMission _functor = new CMission();
+				CMission mission = new CMission();
 				_idx = int.Parse(_xtr.GetAttribute("idx"));
 				
-				_functor.Set( _idx, 
+				mission.Set( _idx, 
 							int.Parse(_xtr.GetAttribute("multiply")), 
 							(eSingleMissionType)int.Parse(_xtr.GetAttribute("missionType")),
 							int.Parse(_xtr.GetAttribute("parameter1")),
@@ -94,7 +94,7 @@ public class CMissionList
 				
 				// The list is in file order, and GetMission indexes it directly, so list position
 				// must equal idx.
-				_list.Add( _functor );
+				_list.Add( mission );
 				
 				// GetAttribute gives null for a missing attribute, which overwrites the
 				// empty-string default.
