@@ -173,7 +173,7 @@ public class CBattleMissionList
 		{
 			// Only missions completed locally (byComplete 1) and not already reported by the
 			// server are sent.
-			if (((CBattleMission)_todayList[i]).byComplete == (byte)1 && !((CBattleMission)_todayList[i]).bServerMission) {
+			if (((CBattleMission)_todayList[i]).byComplete == 1 && !((CBattleMission)_todayList[i]).bServerMission) {
 				len++;
 			}
 		}
@@ -186,7 +186,7 @@ public class CBattleMissionList
 
 		for (int i = 0; i < _todayList.Count; i++)
 		{			
-			if (((CBattleMission)_todayList[i]).byComplete == (byte)1 && !((CBattleMission)_todayList[i]).bServerMission)
+			if (((CBattleMission)_todayList[i]).byComplete == 1 && !((CBattleMission)_todayList[i]).bServerMission)
 			{
 				CNetUtil.Int32ToBytes(((CBattleMission)_todayList[i]).nID).CopyTo(buff, count);
 				count += 4;
@@ -312,8 +312,8 @@ public class CBattleMissionList
 			// unconfirmed); an empty today list counts as complete if _list has entries.
 			for (int i = 0; i < _todayList.Count; i ++)
 			{
-				if (((CBattleMission)_todayList[i]).byComplete == (byte)0 || 
-				    ((CBattleMission)_todayList[i]).byComplete == (byte)1)
+				if (((CBattleMission)_todayList[i]).byComplete == 0 || 
+				    ((CBattleMission)_todayList[i]).byComplete == 1)
 				{
 					bComplete = false;
 				}
@@ -336,7 +336,7 @@ public class CBattleMissionList
 
 			for (int i = 0; i < _todayList.Count; i ++)
 			{
-				if (((CBattleMission)_todayList[i]).byComplete == (byte)0)
+				if (((CBattleMission)_todayList[i]).byComplete == 0)
 				{
 					count ++;
 				}
@@ -365,7 +365,7 @@ public class CBattleMissionList
 			
 			for (int i = 0; i < _todayList.Count; i ++)
 			{
-				if (((CBattleMission)_todayList[i]).byComplete == (byte)1)
+				if (((CBattleMission)_todayList[i]).byComplete == 1)
 				{
 					bNew = true;
 				}
@@ -424,7 +424,7 @@ public class CBattleMissionList
 			               " , complete : " + tempMission.byComplete);
 
 			//서버 완료 과정에서 이미 완료 처리한 미션들은 체크 안함
-			if (tempMission.byComplete == (byte)0 && ! ((CBattleMission)_todayList[i]).bServerMission)
+			if (tempMission.byComplete == 0 && ! ((CBattleMission)_todayList[i]).bServerMission)
 			{
 				// Equip missions complete only on an exact match with nParam1; the rest complete
 				// once progress reaches or passes it.

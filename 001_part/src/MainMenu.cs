@@ -82,8 +82,8 @@ public class MainMenu : MonoBehaviour
 	/// </summary>
 	private Menu _currentMenu	= Menu.Max;
 	private Menu _reserveMenu	= Menu.Max;
-	private byte _byBattleAns	= (byte)0;	
-	private byte _byServerResult = (byte)0;
+	private byte _byBattleAns	= 0;	
+	private byte _byServerResult = 0;
 	
 	
 	public Loading				_loadingController	= null;
@@ -145,15 +145,15 @@ public class MainMenu : MonoBehaviour
 		_objMenu[(int)UIIndex.BGStick] = new GameObject("BG");
 		_objMenu[(int)UIIndex.BGStick].layer = SceneManager.script.uiSprite.gameObject.layer;
 		_objMenu[(int)UIIndex.BGStick].transform.parent = this.gameObject.transform;
-		_objMenu[(int)UIIndex.BGStick].transform.localPosition = new Vector3( (MyUIScreen.halfWidth)/2-36*MyUIScreen.scale, -MyUIScreen.halfHeight+UI_menu.info[42, 3]/2*MyUIScreen.scale, 0f );
-		_sMenu[(int)UIIndex.BGStick] = UISpriteController.AddSprite(_objMenu[(int)UIIndex.BGStick], _spriteManager, UI_menu.info, (int)42, false);
+		_objMenu[(int)UIIndex.BGStick].transform.localPosition = new Vector3( (MyUIScreen.halfWidth)/2-36*MyUIScreen.scale, -MyUIScreen.halfHeight+UI_menu.info[(int)UI_menu.Index.I_STICK, 3]/2*MyUIScreen.scale, 0f );
+		_sMenu[(int)UIIndex.BGStick] = UISpriteController.AddSprite(_objMenu[(int)UIIndex.BGStick], _spriteManager, UI_menu.info, (int)UI_menu.Index.I_STICK, false);
 		_sMenu[(int)UIIndex.BGStick].hidden = true;
 		
 		_objMenu[(int)UIIndex.BGStickTop] = new GameObject("BGStickTop");
 		_objMenu[(int)UIIndex.BGStickTop].layer = SceneManager.script.uiSprite.gameObject.layer;
 		_objMenu[(int)UIIndex.BGStickTop].transform.parent = this.gameObject.transform;
-		_objMenu[(int)UIIndex.BGStickTop].transform.localPosition = new Vector3( (MyUIScreen.halfWidth)/2-36*MyUIScreen.scale, -MyUIScreen.halfHeight+(UI_menu.info[42, 3]-20)*MyUIScreen.scale, 0f );
-		_sMenu[(int)UIIndex.BGStickTop] = UISpriteController.AddSprite(_objMenu[(int)UIIndex.BGStickTop], _spriteManager, UI_menu.info, (int)115, false);
+		_objMenu[(int)UIIndex.BGStickTop].transform.localPosition = new Vector3( (MyUIScreen.halfWidth)/2-36*MyUIScreen.scale, -MyUIScreen.halfHeight+(UI_menu.info[(int)UI_menu.Index.I_STICK, 3]-20)*MyUIScreen.scale, 0f );
+		_sMenu[(int)UIIndex.BGStickTop] = UISpriteController.AddSprite(_objMenu[(int)UIIndex.BGStickTop], _spriteManager, UI_menu.info, (int)UI_menu.Index.I_STICK_IPAD, false);
 		_sMenu[(int)UIIndex.BGStickTop].hidden = true;
 		
 		// Every button needs its GameObject before any sprite is added, because AddSprite attaches

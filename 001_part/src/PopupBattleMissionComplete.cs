@@ -474,7 +474,7 @@ public class PopupBattleMissionComplete : MonoBehaviour
 			int j = 0;
 			for(int i = 0; i < Document.battleMission.todayList.Count; i++)
 			{
-				if((Document.battleMission.todayList[i]as CBattleMission).byComplete == (byte)1)
+				if((Document.battleMission.todayList[i]as CBattleMission).byComplete == 1)
 				{
 					j = i;
 					break;
