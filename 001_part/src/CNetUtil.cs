@@ -24,8 +24,7 @@ public sealed class CNetUtil
     /// reader's len.
     /// </summary>
     public static byte[] StringToBytes(string str){
-        byte[] buff = System.Text.Encoding.UTF8.GetBytes(str);
-        return buff;
+        return System.Text.Encoding.UTF8.GetBytes(str);
     }
     /// <summary>
     /// GetBytes yields host order, so little-endian hosts reverse it. Example: 258 becomes 0x01

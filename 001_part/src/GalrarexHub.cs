@@ -192,8 +192,7 @@ public class GalrarexHub {
     /// 로그인 여부 확인
     public static int GetLogin()
     {
-        int result = -1;
-        return result;
+        return -1;
 
     }
 
@@ -324,8 +323,7 @@ public class GalrarexHub {
 
     public static int RemoveTempLogin()
     {
-        int result = WrpError.M_E_SUCCESS;
-        return result;
+        return WrpError.M_E_SUCCESS;
     }
 
     public static bool IsLoginTempUser()

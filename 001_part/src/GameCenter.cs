@@ -39,9 +39,7 @@ public sealed class GameCenter {
 	extern private static int GameCenter_IsAvail();
 	public static bool IsAvailableGameCenter()
 	{
-		int isAvail = 0;
-		bool bRet = false;
-		return bRet;
+		return false;
 	}
 	
 	//업적값 전송, 달성 시 달성 UI창 보임

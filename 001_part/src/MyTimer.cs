@@ -96,8 +96,7 @@ public class MyTimer
         if (strMin.Length < 2 ) strMin = "0"+strMin;
         string strMill = mill.ToString();
         if (strMill.Length < 2 ) strMill = "0"+strMill;
-        string resultTime = strMin+":"+strSec;
-		return resultTime;
+		return strMin+":"+strSec;
 	}
     
 	public float getTimeElapsed() {
