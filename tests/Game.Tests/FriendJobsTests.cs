@@ -79,6 +79,43 @@ public class FriendJobsTests
 		}
 	}
 
+	// A battle request that comes while another's popup is open is refused on its own (FriendBattle):
+	// the first stays to be answered, the server's answer to the refusal leaves it, and once its
+	// requester cancels it the next request is offered again.
+	[Fact]
+	public void ASecondBattleRequestIsRefusedWhileTheFirstWaits()
+	{
+		using (new Servers())
+		using (new Member("player1", "pass1"))
+		{
+			FriendBattle battle = SceneManager.script._friendBattle;
+			Receive(PacketMessageType.COMM_BATTLE_REQ, 7, "A");
+			Assert.Equal(CPopupInfo.Index.RecvBattleReq, CPopupController.GetCurrentPopup().index);
+			Receive(PacketMessageType.COMM_BATTLE_REQ, 8, "B");
+			Receive(PacketMessageType.COMM_BATTLE_CANCEL_S, 8, "B");
+			Assert.Equal(CPopupInfo.Index.RecvBattleReq, CPopupController.GetCurrentPopup().index);
+			Assert.Equal(7, battle.friendBattleReq.Seq);
+
+			Receive(PacketMessageType.COMM_BATTLE_CANCEL_S, 7, "A");
+			Assert.Equal(CPopupInfo.Index.ConfirmBattleCaenceledbyFriend, CPopupController.GetCurrentPopup().index);
+			Device.Tap("Popup/Button1");
+			Receive(PacketMessageType.COMM_BATTLE_REQ, 9, "C");
+			Assert.Equal(CPopupInfo.Index.RecvBattleReq, CPopupController.GetCurrentPopup().index);
+			Assert.Equal(9, battle.friendBattleReq.Seq);
+		}
+	}
+
+	// A friend battle packet as the server frames it: [i32 seq][u8 n][nick].
+	static void Receive(PacketMessageType type, int seq, string nickName)
+	{
+		byte[] msg = new byte[5 + nickName.Length];
+		CNetUtil.Int32ToBytes(seq).CopyTo(msg, 0);
+		msg[4] = (byte)nickName.Length;
+		CNetUtil.StringToBytes(nickName).CopyTo(msg, 5);
+		CNetwork.PostPacket(new PacketInfo((byte)type, msg));
+		Device.Frames(2);
+	}
+
 	static int Row(string nickName)
 	{
 		for (int i = 0; i < Document.friendList.count; i++)

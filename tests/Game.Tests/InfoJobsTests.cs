@@ -72,7 +72,8 @@ public class InfoJobsTests
 		}
 	}
 
-	// A flag sends its language (UPDATE_LANGUAGE) and, on the server's yes, the notice is asked for
+	// Opening the language page without a connection reconnects and sends the present language. A
+	// flag sends its language (UPDATE_LANGUAGE) and, on the server's yes, the notice is asked for
 	// again (NOTICE): the one posted meanwhile comes in new. The credits' links, built when the
 	// menu opens, take the Japanese form; the server keeps the language for the next sign-in.
 	[Fact]
@@ -84,10 +85,12 @@ public class InfoJobsTests
 			{
 				using (new Member("player1", "pass1"))
 				{
+					Document.currentLanguage = eLanguageType.EN;
 					OpenInfo();
-					// Opening the page sends the present language again, behind the loading overlay.
+					CNetworkController.Disconnect();
 					Device.Tap(Info + "/Language");
-					Member.Until(() => !Member.Loading);
+					Member.Until(() => CNetworkController.IsConnected && !Member.Loading);
+					Assert.Equal(eLanguageType.EN, Document.currentLanguage);
 					servers.game.AddNotice("Sale", "Coins at half price");
 					Device.Tap(Info + "/JP");
 					Member.Until(() => Document.notice.bNew && !Member.Loading);
@@ -446,8 +449,8 @@ sealed class Member : IDisposable
 
 	// From the main menu through the channel select (channel 1), the wait room's quick match and
 	// the ready room into a network game with the opponent, who waits ready in the same channel;
-	// inWaitRoom runs in the wait room before the match.
-	public static void StartNetworkGame(Opponent opponent, Action inWaitRoom = null)
+	// inWaitRoom runs in the wait room before the match, inReadyRoom in the ready room before Start.
+	public static void StartNetworkGame(Opponent opponent, Action inWaitRoom = null, Action inReadyRoom = null)
 	{
 		TapUntil("Scene/MainMenu(Clone)/Network Play", () => Showing(PopupSceneType.ChannelSelect));
 		Device.Tap("PopupScene/ChannelSelect(Clone)/channel1");
@@ -464,6 +467,8 @@ sealed class Member : IDisposable
 		Device.Tap("Scene/GameNetWaitRoom(Clone)/Quick Match");
 		Until(() => SceneManager.currentSC == SceneType.GameNetReadyRoom);
 		Device.Frames(60);
+		if (inReadyRoom != null)
+			inReadyRoom();
 		Device.Tap("Scene/GameNetReadyRoom(Clone)/Start");
 		UntilPlay();
 	}

@@ -282,8 +282,9 @@ public class ShopJobsTests
 		}
 	}
 
-	// A network slot item bought and equipped in the wait room's shop: in a battle its gauge fills
-	// as blocks pop, and a tap on the full slot fires it and starts the gauge again.
+	// A network slot item bought and equipped in the wait room's shop; the ready room's shop stays
+	// open past the request timeout with no network error. In a battle the item's gauge fills as
+	// blocks pop, and a tap on the full slot fires it and starts the gauge again.
 	[Fact]
 	public void NetworkSlotItemFillsAndFiresInABattle()
 	{
@@ -301,6 +302,12 @@ public class ShopJobsTests
 				Member.Until(() => Document.myInvenSlotItem.list[129].remainCount == 5);
 				Device.Frames(10);
 				Device.Tap(shop + "slot item 1");
+				Member.TapUntil(shop + "Back", () => !PopupSceneManager.bPopupSceneOn);
+			}, () =>
+			{
+				Member.TapUntil("Scene/GameNetReadyRoom(Clone)/SlotItem/Slot item BG", () => Member.Showing(PopupSceneType.GameItemShop));
+				Device.Frames((int)(CNetwork.fLimitTime / Host.Program.FrameTime) + 30);
+				Assert.False(CPopupController.popupOn);
 				Member.TapUntil(shop + "Back", () => !PopupSceneManager.bPopupSceneOn);
 			});
 			CSlotItemInfo slot = Document.myGameSlotItem.list[CGameSlotItemList._NetStartIndex];
