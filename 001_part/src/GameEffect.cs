@@ -95,7 +95,7 @@ public class GameEffect : MonoBehaviour
 		
 		// The first slot sits near the bottom of the screen; each following slot is placed one
 		// slot height plus 5 units lower, scaled.
-		float fDeltaPosY = -MyUIScreen.halfHeight - 15 * MyUIScreen.scale + UI_game.info[60,3] * 3 * MyUIScreen.scale;
+		float fDeltaPosY = -MyUIScreen.halfHeight - 15 * MyUIScreen.scale + UI_game.info[(int)UI_game.Index.ITEM_CLEAN_E, 3] * 3 * MyUIScreen.scale;
 		
 		for (i = 0; i < (int)eGameEffect.Max; ++i)
 		{
@@ -108,7 +108,7 @@ public class GameEffect : MonoBehaviour
 			_sEffect[(int)eGameEffect.netItemSlotEffect1 + i].SetAnimCompleteDelegate( SlotItemEffectDelegate );
 			
 			// Next slot is one slot height plus 5 units further down, scaled.
-			fDeltaPosY -= (UI_game.info[60,3] + 5) * MyUIScreen.scale;
+			fDeltaPosY -= (UI_game.info[(int)UI_game.Index.ITEM_CLEAN_E, 3] + 5) * MyUIScreen.scale;
 		}		
 		
 		Vector2[] uva = new Vector2[5];

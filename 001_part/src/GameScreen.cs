@@ -190,12 +190,12 @@ public class GameScreen : MonoBehaviour
 
 		// The slot items stand at the right edge, where GameEffect plays their ready effects.
 		pos = new Vector3(MyUIScreen.halfWidth - ((UI_game_effect.info[0, 2] / 2) - 48) * MyUIScreen.scale,
-							-MyUIScreen.halfHeight - 15 * MyUIScreen.scale + UI_game.info[60, 3] * 3 * MyUIScreen.scale, 0f);
+							-MyUIScreen.halfHeight - 15 * MyUIScreen.scale + UI_game.info[(int)UI_game.Index.ITEM_CLEAN_E, 3] * 3 * MyUIScreen.scale, 0f);
 		for (int i = 0; i < 3; i++)
 		{
 			Place(UIIndex.SlotItem1 + i, pos, bNetwork);
 			Place(UIIndex.SlotGauge1 + i, pos, bNetwork);
-			pos.y -= (UI_game.info[60, 3] + 5) * MyUIScreen.scale;
+			pos.y -= (UI_game.info[(int)UI_game.Index.ITEM_CLEAN_E, 3] + 5) * MyUIScreen.scale;
 			_slotStatus[i] = eSlotItemStatus.Max;
 		}
 
