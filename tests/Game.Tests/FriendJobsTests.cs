@@ -108,10 +108,11 @@ public class FriendJobsTests
 	// A friend battle packet as the server frames it: [i32 seq][u8 n][nick].
 	static void Receive(PacketMessageType type, int seq, string nickName)
 	{
-		byte[] msg = new byte[5 + nickName.Length];
+		byte[] name = CNetUtil.StringToBytes(nickName);
+		byte[] msg = new byte[5 + name.Length];
 		CNetUtil.Int32ToBytes(seq).CopyTo(msg, 0);
-		msg[4] = (byte)nickName.Length;
-		CNetUtil.StringToBytes(nickName).CopyTo(msg, 5);
+		msg[4] = (byte)name.Length;
+		name.CopyTo(msg, 5);
 		CNetwork.PostPacket(new PacketInfo((byte)type, msg));
 		Device.Frames(2);
 	}
