@@ -54,6 +54,9 @@ public class BattleTests
 		string folder = Path.Combine(Path.GetTempPath(), "battle-" + Guid.NewGuid().ToString("N"));
 		using (GameServer server = GameServer.Start(0, 0))
 		{
+			// Today's missions are fixed to ones that one game does not complete (a popup would
+			// cover the ready room): three battles, two wins in a row, play on after two losses.
+			server.SetMissions(2, 3, 4);
 			HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + server.HttpPort);
 			Environment.SetEnvironmentVariable("HUB_STANDIN_DIR", Path.Combine(folder, "hub"));
 			Client a = new Client(scriptA, Path.Combine(folder, "a")), b = new Client(scriptB, Path.Combine(folder, "b"));
