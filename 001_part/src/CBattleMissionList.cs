@@ -220,9 +220,9 @@ public class CBattleMissionList
 				{
 					//완료과정에서 서버로 보낸 미션의 완료여부. 1일때만 서버에 보낸 미션임.
 					((CBattleMission)_todayList[i]).byComplete = buff[count];
-					count ++;
 				}
 			}
+			count ++;
 		}
 		
 		len = buff[count];
@@ -285,9 +285,9 @@ public class CBattleMissionList
 					//완료과정에서 서버로 보낸 미션의 완료여부. 1일때만 서버에 보낸 미션임.
 					((CBattleMission)_todayList[i]).byComplete = buff[count];
 					((CBattleMission)_todayList[i]).bServerMission = true;
-					count ++;
 				}
 			}
+			count ++;
 		}
 	}
 
