@@ -314,11 +314,10 @@ public class CMissionList
 				{
 					(_list[i] as CMission).Complete();
 					
-					// Not clamped, so a finished last mission leaves the current index one past
-					// the end of the list.
-					_nCurrentMission = savedIndex + 1;
+					// Clamped as in SetNextMission: a finished last mission stays current.
+					_nCurrentMission = Mathf.Min(savedIndex + 1, maxCount-1);
 					_nPrevMission = savedIndex;
-					_nNextMission = _nCurrentMission + 1;					
+					_nNextMission = Mathf.Min(_nCurrentMission + 1, maxCount-1);					
 					_nScoreMultiple = (_list[i] as CMission).nScoreMultiple;
 				}
 				else

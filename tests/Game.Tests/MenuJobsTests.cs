@@ -132,6 +132,13 @@ public class MenuJobsTests
 			string[] records = phone.Read(uid + ".sav", FileManager.strFileCode2).Split('\n');
 			Assert.Equal("1", records[5]);
 
+			// The last single mission, done, is read back as the current one.
+			CMissionList missions = SaveData.myInfo.singleMission;
+			missions.SetCurrentMission(missions.maxCount - 1);
+			missions.GetCurrentMission().Complete();
+			SaveData.SaveFile(uid);
+			missions.Init();
+
 			SaveData.myInfo.nHubUID = 0;
 			SaveData.myInfo.singleGame.Init();
 			phone.Start();
@@ -139,6 +146,8 @@ public class MenuJobsTests
 			phone.PlayAsGuest();
 			Assert.Single(SaveData.myInfo.singleGame.LocalSaveData);
 			Assert.Equal(records[6], (SaveData.myInfo.singleGame.LocalSaveData[0] as CSingleGameRecordData).score.ToString());
+			Assert.Equal(missions.maxCount - 1, missions.nCurrentMission);
+			Assert.True(missions.GetCurrentMission().bComplete);
 		}
 	}
 
