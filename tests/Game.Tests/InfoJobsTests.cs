@@ -267,8 +267,9 @@ public class InfoJobsTests
 				// A match's mission data that lists a mission not of today still reads the entries
 				// after it.
 				CBattleMission listed = (CBattleMission)missions.todayList[1];
-				missions.DecodeMissionClearFromServer(new byte[] { 2, 0, 0, 0, 0, 9, 0, 0, 0, 1, 1,
-					1, (byte)(listed.nID >> 24), (byte)(listed.nID >> 16), (byte)(listed.nID >> 8), (byte)listed.nID, 0, 0, 0, 0, 0 });
+				byte[] reply = { 2, 0, 0, 0, 0, 9, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0 };
+				CNetUtil.Int32ToBytes(listed.nID).CopyTo(reply, 12);
+				missions.DecodeMissionClearFromServer(reply);
 				Assert.True(listed.bServerMission);
 				Member.TapUntil("Scene/MainMenu(Clone)/BattleMission", () => Member.Showing(PopupSceneType.BattleMission));
 				Assert.Equal(new[] { "Win a battle without slot items. ", "Beat a player from another country. ", "Make a 5 combo in a battle. " },
