@@ -14,7 +14,7 @@ using Xunit;
 // Two clients of one stand-in server play the README's two device scripts (Host/*.script) side by
 // side. The game keeps its state in statics, so each client loads the game, the engine and the Host
 // in a load context of its own. The two take turns a frame at a time, as two devices started
-// together, but at five milliseconds a frame where a device takes a thirtieth of a second.
+// together, and at a device's pace: the scripts' waits hold the network's answers as on a device.
 public class BattleTests
 {
 	// Both in the Beginner channel: one waits in its room, the other joins; the loser's board
@@ -47,7 +47,7 @@ public class BattleTests
 		Assert.Equal(new[] { "with player1", "won 0 lost 0, 0 exceptions" }, b.Skip(b.Length - 2));
 	}
 
-	const int PaceMilliseconds = 5;
+	const int PaceMilliseconds = (int)(Host.Program.FrameTime * 1000f);
 
 	static void Play(string scriptA, string scriptB, out string[] seenA, out string[] seenB)
 	{
@@ -110,8 +110,7 @@ public class BattleTests
 		}
 
 		// A frame of a wait, or the next line of the script and the frames it takes. An object to
-		// touch that is not there yet is waited for, up to ten seconds of game time: frames go faster
-		// than a device's while the network answers as fast as ever.
+		// touch that is not there yet is waited for, up to ten seconds of game time.
 		public void Step()
 		{
 			if (wait > 0)
